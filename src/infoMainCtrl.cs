@@ -1,0 +1,41 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class infoMainCtrl : MonoBehaviour
+{
+	public Texture2D info1;
+
+	public Texture2D info2;
+
+	public Texture2D info3;
+
+	public Texture2D info4;
+	
+	public Renderer bgItem;
+
+	private object nyala;
+
+	public virtual void Update()
+	{
+		if (PlayerPrefs.GetString("info") == "info2" && !Boo.Lang.Runtime.RuntimeServices.ToBool(nyala))
+		{
+			nyala = true;
+			bgItem.enabled = true;
+		}
+		else if (PlayerPrefs.GetString("info") != "info2" && Boo.Lang.Runtime.RuntimeServices.ToBool(nyala))
+		{
+			nyala = false;
+			bgItem.enabled = false;
+		}
+	}
+	
+	public virtual void OnGUI()
+	{
+		if (Boo.Lang.Runtime.RuntimeServices.ToBool(nyala))
+		{
+			GUI.DrawTexture(new Rect((float)(Screen.width / 2 - (Screen.height * 0.55f) / 2), (float)(Screen.height / 2 + Screen.height * 0.25f), (float)(Screen.height * 0.55f), (float)(Screen.height * 0.04f)), info4);
+		}
+	}
+}
