@@ -74,7 +74,7 @@ public class Splash : MonoBehaviour
 		FileInfo[] array = (FileInfo[])RuntimeServices.AddArrays(typeof(FileInfo), directoryInfo.GetFiles("*.octagons"), directoryInfo.GetFiles("*.octagonar"));
 		foreach (FileInfo ua in array)
 		{
-			File.Delete(Application.persistentDataPath + "/" + ua);
+			File.Delete(Application.persistentDataPath + "/" + ua.Name);
 		}
 	}
 

@@ -53,9 +53,8 @@ public class URPriv_LIB : MonoBehaviour{
 	}
 	
 	public void OnMouseDown(){
-		// A press only counts while DLFile.count is zero, so this button cannot start opening the
-		// library while that count is above zero.
-		if(DLFile.count == 0)
+		// A press only counts while no download runs (DLFile.count is false).
+		if(!DLFile.count)
 			pressed = true;
 	}
 	public void OnMouseExit(){

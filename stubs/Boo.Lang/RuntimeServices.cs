@@ -1,0 +1,38 @@
+// Stand-in for Boo.Lang's RuntimeServices (Boo.Lang is not served by a registry): only the members
+// the scripts call.
+using System;
+
+namespace Boo.Lang.Runtime
+{
+	public static class RuntimeServices
+	{
+		public static string op_Addition(string lhs, string rhs)
+		{
+			return lhs + rhs;
+		}
+
+		public static bool ToBool(object value)
+		{
+			return value is bool b && b;
+		}
+
+		public static Array AddArrays(Type elementType, params Array[] arrays)
+		{
+			int length = 0;
+			foreach (Array a in arrays) length += a.Length;
+			Array result = Array.CreateInstance(elementType, length);
+			int at = 0;
+			foreach (Array a in arrays)
+			{
+				Array.Copy(a, 0, result, at, a.Length);
+				at += a.Length;
+			}
+			return result;
+		}
+
+		public static bool EqualityOperator(object lhs, object rhs)
+		{
+			return Equals(lhs, rhs);
+		}
+	}
+}

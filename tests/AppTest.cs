@@ -1,0 +1,74 @@
+// Test helpers: a new phone in a temporary folder for each test, a fresh process's static fields,
+// and the backend's replacement on a free loopback port with a copy of its data folder.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Backend;
+using Example;
+using Microsoft.AspNetCore.Builder;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	public abstract class AppTest : IDisposable
+	{
+		protected readonly string folder = Path.Combine(Path.GetTempPath(), "arlib-" + Guid.NewGuid().ToString("N"));
+		protected string data;
+		private WebApplication server;
+
+		protected AppTest()
+		{
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
+		}
+
+		/// <summary>The backend's replacement on a copy of its data, reached through http_proxy.</summary>
+		protected void StartServer()
+		{
+			string root = AppContext.BaseDirectory;
+			while (!File.Exists(Path.Combine(root, "ARLibrary.sln"))) root = Path.GetDirectoryName(root);
+			data = Path.Combine(folder, "server");
+			Copy(Path.Combine(root, "stubs", "server", "data"), data);
+			server = Server.Build(data, "http://127.0.0.1:0");
+			server.StartAsync().Wait();
+			Environment.SetEnvironmentVariable("http_proxy", server.Urls.First());
+		}
+
+		private static void Copy(string from, string to)
+		{
+			Directory.CreateDirectory(to);
+			foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+			foreach (string d in Directory.GetDirectories(from)) Copy(d, Path.Combine(to, Path.GetFileName(d)));
+		}
+
+		/// <summary>Starts the app as a new process would: the scripts' static fields as at load.</summary>
+		protected void StartApp()
+		{
+			foreach (Type t in typeof(mainMenu).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				t.TypeInitializer?.Invoke(null, null);
+			}
+			Phone.Start(folder);
+		}
+
+		/// <summary>Starts the app and waits until the main menu's library shows.</summary>
+		protected void StartToLibrary()
+		{
+			StartApp();
+			Engine.Wait(8);
+		}
+
+		protected static bool Logged(string text) { return Engine.log.Any(l => l.Contains(text)); }
+
+		public void Dispose()
+		{
+			server?.StopAsync().Wait();
+			try { Directory.Delete(folder, true); } catch (IOException) { }
+		}
+	}
+}
