@@ -347,6 +347,7 @@ namespace Example
 			// The update notice, its store link, the back key and the version check.
 			_ARefresh refresh = Menu.refresh = Make("refresh").AddComponent<_ARefresh>();
 			refresh.cV = 3.1f;
+			refresh.pingAddress = "127.0.0.1";
 			refresh.BE = ex;
 			refresh.tex = Tex("refresh");
 			refresh.texP = Tex("advert");

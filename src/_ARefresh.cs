@@ -11,6 +11,7 @@ public class _ARefresh : MonoBehaviour
 	bool nUpdate;
 	bool tampilkan; // buat status untuk menampilkan layar termakan ad
 	public float cV; // current version
+	public string pingAddress = "74.125.130.138"; // alamat yang di-ping waktu offline
 	public bExclusiveAR BE;
 	public Texture2D tex; // graphic refresh
 	public Texture2D texP; // graphic ad
@@ -61,7 +62,7 @@ public class _ARefresh : MonoBehaviour
 		if (Login.offlineMode && !nUpdate) 
 		{
 			Debug.LogWarning("mulai check");
-			var googPing = new Ping("74.125.130.138");
+			var googPing = new Ping(pingAddress);
 			yield return new WaitForSeconds(0.1f);
 			if (googPing.isDone && !bExclusiveAR.onEAR) refresh();
 			else 

@@ -37,5 +37,78 @@ namespace Tests
 			Engine.Wait(0.2f);
 			Assert.Equal("mainMenuPotrait", Application.loadedLevelName);
 		}
+	
+		[Fact]
+		public void VersionCheckShowsTheUpdateNoticeForANewerVersionWithItsFlag()
+		{
+			StartServer();
+			File.WriteAllText(data + "/version.txt", "3.2_1");
+			StartToLibrary();
+			Assert.True(Menu.refresh.BGL.activeSelf);
+			Assert.True(Menu.updateLink.gameObject.activeInHierarchy);
+			Engine.Tap(Menu.updateLink.gameObject);
+			Assert.Contains("market://details?id=com.example.arlibrary", Application.opened);
+
+			File.WriteAllText(data + "/version.txt", "3.1_1");
+			StartToLibrary();
+			Assert.False(Menu.refresh.BGL.activeSelf);
+			File.WriteAllText(data + "/version.txt", "3.2_0");
+			StartToLibrary();
+			Assert.False(Menu.refresh.BGL.activeSelf);
+		}
+
+		[Fact]
+		public void WithoutServerTheNoticeHidesAndTheAdvertGoesWhenAROpens()
+		{
+			StartApp();
+			Engine.Wait(5.2f);
+			Assert.Contains(GUI.drawn, c => c.texture == "advert");
+			Engine.Wait(1);
+			Assert.False(Menu.refresh.BGL.activeSelf);
+			Assert.True(bExclusiveAR.onEAR);
+			Assert.DoesNotContain(GUI.drawn, c => c.texture == "advert");
+		}
+
+		[Fact]
+		public void OfflineRefreshReloadsWhenThePingIsAnsweredAndBacksOffWhenNot()
+		{
+			StartApp();
+			Engine.Wait(6);
+			Assert.True(Login.offlineMode);
+			Phone.Click("backFromScan");
+			Menu.refresh.pingAddress = "10.255.255.1";
+			int loads = Engine.log.Count(l => l == "Loading level mainMenuPotrait");
+			Engine.Wait(5);
+			Assert.Equal(1, Engine.log.Count(l => l.EndsWith("mulai check")));
+			Engine.Wait(15);
+			Assert.Equal(2, Engine.log.Count(l => l.EndsWith("mulai check")));
+			Engine.Wait(29);
+			Assert.Equal(2, Engine.log.Count(l => l.EndsWith("mulai check")));
+			Engine.Wait(2);
+			Assert.Equal(3, Engine.log.Count(l => l.EndsWith("mulai check")));
+			Assert.Equal(loads, Engine.log.Count(l => l == "Loading level mainMenuPotrait"));
+
+			Menu.refresh.pingAddress = "127.0.0.1";
+			Engine.Wait(61);
+			Assert.Equal(loads + 1, Engine.log.Count(l => l == "Loading level mainMenuPotrait"));
+		}
+
+		[Fact]
+		public void ResumeOnANewDayReloadsAndStartsTheScan()
+		{
+			StartApp();
+			Engine.Wait(6);
+			Phone.Click("backFromScan");
+			Assert.False(bExclusiveAR.onEAR);
+			Engine.Pause(true);
+			Engine.Pause(false);
+			Engine.Step();
+			Assert.True(bExclusiveAR.onEAR);
+			int loads = Engine.log.Count(l => l == "Loading level mainMenuPotrait");
+			PlayerPrefs.SetInt("hariTerakhir", PlayerPrefs.GetInt("hariTerakhir") % 28 + 1);
+			Engine.Pause(false);
+			Engine.Step();
+			Assert.Equal(loads + 1, Engine.log.Count(l => l == "Loading level mainMenuPotrait"));
+		}
 	}
 }
