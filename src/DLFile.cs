@@ -52,9 +52,8 @@ DLFileCtrl.tParDL = parentAsli.transform;
 DLFileCtrl.tDL = transform;	
 if (renderer.enabled==false && mMenu.cam.enabled == true){
 s = mMenu.lkDL + PlayerPrefs.GetString("cat" + fName.text.Replace ("\n", " ")) + "/" + fName.text.Replace("\n", " ").Replace (" ", "_") + ".lanvilix";
-	// Only URLs ending in the package extension start a download; the substring reaches the dot as
-	// well, so it is compared against a nine-character tail.
-	if (s.Substring(s.Length-9) == "lanvilix" && s != string.Empty){
+	// Only URLs ending in the package extension start a download.
+	if (s.Substring(s.Length-8) == "lanvilix" && s != string.Empty){
 		downloading.SetActiveRecursively(true);
 		StatsFName.text = fName.text.Replace("\n", " ");
 		DLFileCtrl.sFName = StatsFName.text;

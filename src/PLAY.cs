@@ -28,7 +28,7 @@ public class PLAY : MonoBehaviour
 
 				string temp = fName.text.Replace("\n", " ").Replace(" ", "_");
 			
-				StartCoroutine(mMenu.LoadLocalBundle(mainMenu.path+"/"+temp+".octagonar"));
+				StartCoroutine(mMenu.LoadLocalBundle(mainMenu.path+"/"+temp+".lanvilix"));
 				tempCurFName.text = temp;
 				Cam.camera.enabled = false;
 			

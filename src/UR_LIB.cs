@@ -128,7 +128,7 @@ public class UR_LIB : MonoBehaviour{
 		// Refresh re-reads the folder so files added since the last open are listed.
 		folder.Refresh();
 			
-		FileInfo[] filePaths = folder.GetFiles("*.octagonar");
+		FileInfo[] filePaths = folder.GetFiles("*.lanvilix");
 		
 		
 		float uOBx;
@@ -160,7 +160,7 @@ public class UR_LIB : MonoBehaviour{
 		string[] fIn = new string[filePaths.Length];
 		int gi = 0;
 		foreach(FileInfo fInf in filePaths){
-		 	// The name before the last dot, with underscores as spaces: "My_Book.octagonar"
+		 	// The name before the last dot, with underscores as spaces: "My_Book.lanvilix"
 		 	// becomes "My Book".
 		 	fIn[gi] = fInf.Name.Substring(0, fInf.Name.LastIndexOf(".")).Replace("_", " ");
 			gi++;

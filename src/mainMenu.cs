@@ -201,7 +201,7 @@ public class mainMenu : MonoBehaviour
         if (www != null && www.assetBundle)
         {
             yield return new WaitForSeconds(0.02f);
-            if (s.Substring(s.Length - 9) == "lanvilix")
+            if (s.Substring(s.Length - 8) == "lanvilix")
             {
                 www.assetBundle.Unload(true);
                 www = null;
@@ -255,7 +255,7 @@ public class mainMenu : MonoBehaviour
         if (www.error == null)
         {
             s = fPath;
-            if (s.Substring(s.Length - 9) == "lanvilix")
+            if (s.Substring(s.Length - 8) == "lanvilix")
             {
                 fbx = (GameObject) Instantiate(www.assetBundle.mainAsset, GOLoad.transform.position,
                     GOLoad.transform.rotation);

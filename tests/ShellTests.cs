@@ -110,5 +110,23 @@ namespace Tests
 			Engine.Step();
 			Assert.Equal(loads + 1, Engine.log.Count(l => l == "Loading level mainMenuPotrait"));
 		}
+	
+		[Fact]
+		public void FirstStartCopiesTheSampleModelsOutOfThePackageOnce()
+		{
+			StartApp();
+			Engine.Wait(5.5f);
+			string models = mainMenu.path + "/";
+			Assert.Equal("Mini Cooper model", File.ReadAllText(models + "Mini_Cooper.lanvilix"));
+			Assert.Equal("Lohort Gatehouse model", File.ReadAllText(models + "Lohort_Gatehouse.lanvilix"));
+			int asked = Engine.log.Count(l => l.Contains(".scanMedia("));
+			Engine.Wait(1);
+			Assert.Equal(asked + 2, Engine.log.Count(l => l.Contains(".scanMedia(")));
+
+			File.Delete(models + "Mini_Cooper.lanvilix");
+			StartApp();
+			Engine.Wait(6);
+			Assert.False(File.Exists(models + "Mini_Cooper.lanvilix"));
+		}
 	}
 }
