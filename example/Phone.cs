@@ -72,13 +72,14 @@ namespace Example
 			return true;
 		}
 
-		/// <summary>Clicks the control of the last frame shown with this text, picture or name.</summary>
+		/// <summary>Clicks the control of the last frame shown with this text, picture or name, and
+		/// lets the next frame show what it did.</summary>
 		public static bool Click(string what)
 		{
 			GuiControl c = GUI.drawn.LastOrDefault(d => d.text == what || d.texture == what || d.controlName == what);
 			if (c == null) return false;
 			GUI.QueueClick(c.rect.center);
-			Engine.Step();
+			Engine.Step(2);
 			return true;
 		}
 

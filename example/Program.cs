@@ -11,7 +11,7 @@ namespace Example
 		private const string Help = @"actions, one a line:
   tap <name>           tap an object, or a tile by its shown name (<name>/DL, /DEL or /PLAY for its buttons)
   click <text>         click a control on screen by its text, picture or name
-  type <text>          type into the focused field
+  type <text>          type into the focused field; clear: erase what it holds
   key back|return      press and release a key (back is the phone's Back key)
   swipe left|right     drag a finger across the screen
   wait <seconds>       let time pass
@@ -37,6 +37,7 @@ namespace Example
 					case "tap": done = Phone.Tap(rest); break;
 					case "click": done = Phone.Click(rest); break;
 					case "type": Phone.Type(rest); break;
+					case "clear": Phone.Type(new string('\b', 40)); break;
 					case "key": Phone.Key(rest == "back" ? KeyCode.Escape : KeyCode.Return); break;
 					case "swipe": Phone.Swipe(rest == "left"); break;
 					case "wait": Engine.Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;

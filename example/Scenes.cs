@@ -10,7 +10,6 @@ namespace Example
 	{
 		public static mainMenu main;
 		public static Login login;
-		public static _Register register;
 		public static PUB_LIB pubLib;
 		public static UR_LIB urLib;
 		public static URPriv_LIB privLib;
@@ -133,10 +132,6 @@ namespace Example
 			Menu.loading = login.loading = Make("loading", active: false);
 			Pic(login.loading, "loadingSpinner");
 			login.rOfflineMode = Pic(Make("offlineMode"), "offlineMode");
-			Menu.register = Make("register").AddComponent<_Register>();
-			Menu.register.RegContainer = Tex("registerContainer");
-			Menu.register.RegButton = Tex("Register");
-			Menu.register.BackButton = Tex("registerBack");
 
 			// The libraries' background holds the three views of pages, each with its swipe; the
 			// views start active, so their swipes set up while still empty.
@@ -151,6 +146,15 @@ namespace Example
 
 			GameObject templates = Make("templates", active: false);
 			GameObject group = Make("group", templates.transform);
+			_Register register = Make("registerForm", templates.transform).AddComponent<_Register>();
+			register.RegContainer = Tex("registerContainer");
+			register.RegButton = Tex("Register");
+			register.BackButton = Tex("registerBack");
+			register.userString = "Username";
+			register.passString = "Password";
+			register.cityString = "City";
+			register.countryString = "Country";
+			m.regForm = register.gameObject;
 			Animation downloadIcon = Make("downloadIcon", templates.transform).AddComponent<Animation>();
 			Pic(downloadIcon.gameObject, "downloadIcon");
 
@@ -313,6 +317,7 @@ namespace Example
 			priv.texULib = Texs("private", "privateOpen");
 			priv.BGS = new[] { Menu.publicView.gameObject, Menu.deviceView.gameObject };
 			priv.sidebarCat = Menu.sidebar;
+			priv.prefabGroup = group;
 
 			m.SWSW = new[] { Menu.publicView, Menu.privateView, Menu.deviceView };
 

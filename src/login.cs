@@ -197,7 +197,7 @@ public class Login : MonoBehaviour {
 								if(uname!=string.Empty && upass!=string.Empty){
 									loading.SetActiveRecursively(true);
 									PlayerPrefs.SetString("userName", uname);
-									PlayerPrefs.SetString("usersPass", upass);
+									PlayerPrefs.SetString("userPass", upass);
 									StartCoroutine(checkids());
 								}
 							}
@@ -211,7 +211,7 @@ public class Login : MonoBehaviour {
 					if(uname==string.Empty && upass==string.Empty){
 						loading.SetActiveRecursively(true);
 						uname=PlayerPrefs.GetString("userName");
-				    	upass=PlayerPrefs.GetString("usersPass");
+				    	upass=PlayerPrefs.GetString("userPass");
 						StartCoroutine(checkids());			
 					}
 				}

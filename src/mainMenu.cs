@@ -20,6 +20,7 @@ public class mainMenu : MonoBehaviour
     public TextMesh tempCurName;
     public GameObject guestMenu;
     public Texture2D regHere;
+    public GameObject regForm;
     public Login login;
     public SwipeSwipe[] SWSW;
     public bExclusiveAR bEAR;
@@ -116,6 +117,12 @@ public class mainMenu : MonoBehaviour
             {
                 guestMenu.gameObject.SetActiveRecursively(true);
                 guestMenu.transform.GetChild(0).renderer.enabled = true;
+                if (!Login.regis && GUI.Button(new Rect((Screen.width - Screen.height * 0.2f) / 2, Screen.height * 0.62f,
+                        Screen.height * 0.2f, Screen.height * 0.04f), regHere, GUIStyle.none))
+                {
+                    Login.regis = true;
+                    Instantiate(regForm);
+                }
             }
             else if (PUB_LIB.onPubLibs || PUB_CAT_LIB.onPubCatLibs)
                 if (!URPriv_LIB.onPrivLibs && Login.guest)

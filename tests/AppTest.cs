@@ -3,6 +3,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using Backend;
 using Example;
@@ -19,6 +21,7 @@ namespace Tests
 		protected readonly string folder = Path.Combine(Path.GetTempPath(), "arlib-" + Guid.NewGuid().ToString("N"));
 		protected string data;
 		private WebApplication server;
+		private TcpListener silent;
 
 		protected AppTest()
 		{
@@ -35,6 +38,15 @@ namespace Tests
 			server = Server.Build(data, "http://127.0.0.1:0");
 			server.StartAsync().Wait();
 			Environment.SetEnvironmentVariable("http_proxy", server.Urls.First());
+		}
+
+		/// <summary>A backend that takes requests and never answers; frames stop waiting for them.</summary>
+		protected void SilentServer()
+		{
+			silent = new TcpListener(IPAddress.Loopback, 0);
+			silent.Start();
+			Environment.SetEnvironmentVariable("http_proxy", "http://" + silent.LocalEndpoint);
+			Engine.requestTimeout = 0.01;
 		}
 
 		private static void Copy(string from, string to)
@@ -63,11 +75,33 @@ namespace Tests
 			Engine.Wait(8);
 		}
 
-		protected static bool Logged(string text) { return Engine.log.Any(l => l.Contains(text)); }
+		/// <summary>From the guest's public library, the private library with the login form.</summary>
+		protected static void OpenLoginForm()
+		{
+			Phone.Click("backFromScan");
+			Phone.Tap("PRIVATE");
+			Engine.Wait(0.5f);
+		}
+
+		protected static void Fill(string field, string text)
+		{
+			Phone.Click(field);
+			Phone.Type(new string('\b', 40) + text);
+		}
+
+		protected static void SignIn(string user, string password)
+		{
+			Fill("uname", user);
+			Fill("upass", password);
+			Phone.Click("blogin");
+			Engine.Wait(1);
+		}
 
 		public void Dispose()
 		{
 			server?.StopAsync().Wait();
+			silent?.Stop();
+			Engine.requestTimeout = 10;
 			try { Directory.Delete(folder, true); } catch (IOException) { }
 		}
 	}

@@ -46,7 +46,7 @@ namespace UnityEngine
 		private static List<GuiControl> drawing = new List<GuiControl>();
 		private static Vector2? click, clickNow;
 		private static string focused, nextName;
-		/// <summary>Text typed for the next frame's focused field.</summary>
+		/// <summary>Text typed for the next frame's focused field ('\b' erases a character).</summary>
 		public static string typed = string.Empty;
 
 		/// <summary>Queues a click at a GUI point (y down from the top) for the next frame.</summary>
@@ -121,7 +121,8 @@ namespace UnityEngine
 		{
 			GuiControl c = Add(kind, position, text, null);
 			if (Clicked(c)) focused = Id(c);
-			if (c.enabled && focused == Id(c) && typed.Length > 0) text += typed;
+			if (c.enabled && focused == Id(c))
+				foreach (char k in typed) text = k != '\b' ? text + k : text.Length > 0 ? text.Substring(0, text.Length - 1) : text;
 			if (text.Length > maxLength) text = text.Substring(0, maxLength);
 			c.text = text;
 			return text;
