@@ -133,12 +133,16 @@ namespace Example
 			Pic(login.loading, "loadingSpinner");
 			login.rOfflineMode = Pic(Make("offlineMode"), "offlineMode");
 
-			// The libraries' background holds the three views of pages, each with its swipe; the
-			// views start active, so their swipes set up while still empty.
+			// The libraries' background holds the three views of pages, each with its swipe, and
+			// the tiles of each. The views start active, so their swipes set up while still empty;
+			// the libraries switch the views, the tiles stay where they are put.
 			GameObject bgLibs = login.BGLibs = Make("BGLibs");
 			Menu.publicView = View("publicView", bgLibs.transform);
 			Menu.privateView = View("privateView", bgLibs.transform);
 			Menu.deviceView = View("deviceView", bgLibs.transform);
+			Transform publicTiles = Make("publicTiles", bgLibs.transform).transform;
+			Transform privateTiles = Make("privateTiles", bgLibs.transform).transform;
+			Transform deviceTiles = Make("deviceTiles", bgLibs.transform).transform;
 			GameObject trigger = Make("viewTrigger", bgLibs.transform, 0, 0.35f, 0);
 			trigger.transform.localScale = new Vector3(6, 6.5f, 1);
 			trigger.AddComponent<BoxCollider>().isTrigger = true;
@@ -205,7 +209,7 @@ namespace Example
 				texts[i + 1] = Label(names[i] + "Text", b.transform, names[i]);
 				Menu.tSums[i] = Label(names[i] + "Sum", b.transform, "0");
 				PUB_CAT_LIB c = Menu.categories[i] = b.AddComponent<PUB_CAT_LIB>();
-				c.mainLibs = Menu.publicView.transform;
+				c.mainLibs = publicTiles;
 				c.sSwipe = Menu.publicView;
 				c.swObj = Menu.publicView.GetComponent<SwipeObjs>();
 				c.BGS = new[] { Menu.deviceView.gameObject, Menu.privateView.gameObject };
@@ -277,7 +281,7 @@ namespace Example
 			PUB_LIB pub = Menu.pubLib;
 			pub.mMenu = m;
 			pub.pref = tilePublic;
-			pub.mainLibs = Menu.publicView.transform;
+			pub.mainLibs = publicTiles;
 			pub.BGLibs = bgLibs;
 			pub.sSwipe = Menu.publicView;
 			pub.swObj = Menu.publicView.GetComponent<SwipeObjs>();
@@ -292,23 +296,28 @@ namespace Example
 			pub.uLIB = Menu.urLib;
 			foreach (PUB_CAT_LIB c in Menu.categories) c.pref = tilePublic;
 
-			UR_LIB ur = Menu.urLib;
-			ur.mMenu = m;
-			ur.pref = tileDevice;
-			ur.mainLibs = Menu.deviceView.transform;
-			ur.BGLibs = bgLibs;
-			ur.sSwipe = Menu.deviceView;
-			ur.swObj = Menu.deviceView.GetComponent<SwipeObjs>();
-			ur.sSwipeGO = Menu.deviceView.gameObject;
-			ur.btnsGO = btns;
-			ur.texULib = Texs("myLibrary", "myLibraryOpen");
-			ur.BGS = new[] { Menu.publicView.gameObject, Menu.privateView.gameObject };
-			ur.prefabGroup = group;
+			// The on-device library: its button among the others, hidden while the public library
+			// shows, and "LIBRARY2" in the category sidebar, always there.
+			UR_LIB library2 = Button("LIBRARY2", category.transform, 0, -5, "myLibraryEntry").AddComponent<UR_LIB>();
+			foreach (UR_LIB ur in new[] { Menu.urLib, library2 })
+			{
+				ur.mMenu = m;
+				ur.pref = tileDevice;
+				ur.mainLibs = deviceTiles;
+				ur.BGLibs = bgLibs;
+				ur.sSwipe = Menu.deviceView;
+				ur.swObj = Menu.deviceView.GetComponent<SwipeObjs>();
+				ur.sSwipeGO = Menu.deviceView.gameObject;
+				ur.btnsGO = btns;
+				ur.BGS = new[] { Menu.publicView.gameObject, Menu.privateView.gameObject };
+				ur.prefabGroup = group;
+			}
+			Menu.urLib.texULib = Texs("myLibrary", "myLibraryOpen");
 
 			URPriv_LIB priv = Menu.privLib;
 			priv.mMenu = m;
 			priv.pref = tilePrivate;
-			priv.mainLibs = Menu.privateView.transform;
+			priv.mainLibs = privateTiles;
 			priv.BGLibs = bgLibs;
 			priv.sSwipe = Menu.privateView;
 			priv.swObj = Menu.privateView.GetComponent<SwipeObjs>();
@@ -347,7 +356,7 @@ namespace Example
 			startup start = Make("startup", active: false).AddComponent<startup>();
 			start.BE = ex;
 			pub.gStartup = start;
-			ur.gStartup = start;
+			Menu.urLib.gStartup = start;
 
 			// The update notice, its store link, the back key and the version check.
 			_ARefresh refresh = Menu.refresh = Make("refresh").AddComponent<_ARefresh>();
@@ -443,7 +452,7 @@ namespace Example
 			Buttons(playGO, del, null, play);
 
 			GameObject thumbGO = Make("thumb", tile.transform, 0, 0, -0.5f);
-			thumbGO.AddComponent<Renderer>();
+			thumbGO.AddComponent<Renderer>().enabled = false;
 			thumbnails thumb = thumbGO.AddComponent<thumbnails>();
 			thumb.fName = fName;
 			thumb.sSwipe = view;

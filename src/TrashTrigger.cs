@@ -41,6 +41,9 @@ using UnityEngine;
 		public void OnMouseUp () {
 			if(pressed){
 			pressed = false;
+				// The open library's tiles are built after the scene loads, so their delete icons
+				// are handed on here.
+				delIconLibPub = delIconLibPriv = Array.ConvertAll(FindObjectsOfType(typeof(DELETE)), d => ((DELETE)d).gameObject);
 				// tex[0] means icons hidden: the press shows them and switches to tex[1]; the next
 				// press hides them and returns to tex[0].
 				if(renderer.material.mainTexture == tex[0]){

@@ -36,6 +36,12 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
+		/// <summary>The components of this type on active objects.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents(type)).ToArray();
+		}
+
 		public static Object Instantiate(Object original) { return Instantiate(original, null); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
