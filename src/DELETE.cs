@@ -32,6 +32,8 @@ public class DELETE : MonoBehaviour {
 				sSwipe.swipeCtrl.enabled = false;
 				Login.chkMode = true;
 				yield return www00;
+				// Login reads chkMode in its OnGUI, which runs only while its panel is active.
+				mMenu.login.transform.parent.gameObject.SetActiveRecursively(true);
 				for ( int a = 0; a < sSwipe.objs.Length; a++ ) Destroy(sSwipe.objs[a].gameObject);
 				pressed = false;
 				TT.renderer.material.mainTexture = TT.tex[0];
