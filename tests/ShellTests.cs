@@ -128,5 +128,68 @@ namespace Tests
 			Engine.Wait(6);
 			Assert.False(File.Exists(models + "Mini_Cooper.lanvilix"));
 		}
+	
+		[Fact]
+		public void BackShowsTheExitTextTwoMoreReleasesQuitAndATapCancels()
+		{
+			StartServer();
+			StartToLibrary();
+			Phone.Click("backFromScan");
+			Phone.Key(KeyCode.Escape);
+			Assert.Contains(GUI.drawn, c => c.texture == "pressBackAgainToExit");
+			GUI.QueueClick(new Vector2(540, 1500));
+			Engine.Step(2);
+			Assert.DoesNotContain(GUI.drawn, c => c.texture == "pressBackAgainToExit");
+			Phone.Key(KeyCode.Escape);
+			Assert.False(Application.quitRequested);
+			Phone.Key(KeyCode.Escape);
+			Assert.True(Application.quitRequested);
+		}
+
+		[Fact]
+		public void InfoShowsItsPictureWhileInfo2()
+		{
+			StartServer();
+			StartToLibrary();
+			Phone.Click("backFromScan");
+			PlayerPrefs.SetString("info", "info2");
+			Engine.Step();
+			Assert.True(Menu.info.bgItem.enabled);
+			Assert.Contains(GUI.drawn, c => c.texture == "info4");
+			PlayerPrefs.SetString("info", "info1");
+			Engine.Step();
+			Assert.False(Menu.info.bgItem.enabled);
+			Assert.DoesNotContain(GUI.drawn, c => c.texture == "info4");
+			Assert.True(Menu.main.bsInfo.activeSelf);
+		}
+
+		[Fact]
+		public void IntroPagesSwipeCloseAndLeadToTheMainMenu()
+		{
+			StartServer();
+			StartToLibrary();
+			Phone.Click("backFromScan");
+			Phone.Tap("HELP");
+			Engine.Wait(0.5f);
+			SwObjAwal pages = Menu.instructions.GetComponent<SwObjAwal>();
+			Assert.Equal(pages.minXPos, pages.obj[0].position.x, 2);
+			Phone.Swipe(true);
+			Engine.Wait(1);
+			Assert.Equal(1f, Menu.intro.currentValue);
+			Assert.Equal(pages.minXPos, pages.obj[1].position.x, 2);
+
+			Engine.Mouse(Phone.Find("introClose2"), "OnMouseDown");
+			Engine.Step();
+			Phone.Swipe(true);
+			Assert.Equal(1f, Menu.intro.currentValue);
+			Engine.Mouse(Phone.Find("introClose2"), "OnMouseUp");
+			Engine.Step();
+			Assert.False(pages.obj[1].gameObject.activeSelf);
+			Assert.True(Menu.intro.controlEnabled);
+
+			int loads = Engine.log.Count(l => l == "Loading level mainMenuPotrait");
+			Phone.Tap("introDone");
+			Assert.Equal(loads + 1, Engine.log.Count(l => l == "Loading level mainMenuPotrait"));
+		}
 	}
 }
