@@ -35,7 +35,7 @@ namespace Tests
 			Assert.True(Login.offlineMode);
 			Assert.True(Menu.login.rOfflineMode.enabled);
 			Assert.True(UR_LIB.onLibsPub);
-			Assert.Equal(new[] { "Lohort Gatehouse", "Mini Cooper" }, Phone.Tiles().Select(Phone.Shown).OrderBy(n => n));
+			Assert.Equal(new[] { "Lohort Gatehouse", "Mini Cooper" }, Shown().OrderBy(n => n));
 		}
 	
 		private static int CheckIds() { return Engine.log.Count(l => l.EndsWith("checkid.php")); }
@@ -43,8 +43,6 @@ namespace Tests
 		[Fact]
 		public void SignInListsTheUploadsAndAnEmptyFieldSendsNothing()
 		{
-			StartServer();
-			StartToLibrary();
 			OpenLoginForm();
 			int sent = CheckIds();
 			Fill("uname", "");
@@ -57,15 +55,13 @@ namespace Tests
 			Assert.Equal("Demo", PlayerPrefs.GetString("name"));
 			Assert.True(PlayerPrefs.HasKey("loged"));
 			Assert.True(URPriv_LIB.onPrivLibs);
-			Assert.Equal(new[] { "My Castle", "In progress ..." }, Phone.Tiles().Select(Phone.Shown));
+			Assert.Equal(new[] { "My Castle", "In progress ..." }, Shown());
 			Assert.False(Menu.login.gameObject.activeInHierarchy);
 		}
 
 		[Fact]
 		public void AWrongPasswordEndsOfflineAfterTheRetry()
 		{
-			StartServer();
-			StartToLibrary();
 			OpenLoginForm();
 			SignIn("demo", "nope");
 			Assert.False(Login.offlineMode);
@@ -79,8 +75,6 @@ namespace Tests
 		[Fact]
 		public void AStoredLoginSignsInAgainByItself()
 		{
-			StartServer();
-			StartToLibrary();
 			OpenLoginForm();
 			SignIn("demo", "demo123");
 			StartToLibrary();
@@ -93,8 +87,6 @@ namespace Tests
 		[Fact]
 		public void AStoredLoginWithoutAnswerGoesOfflineAfterFiveSeconds()
 		{
-			StartServer();
-			StartToLibrary();
 			OpenLoginForm();
 			SignIn("demo", "demo123");
 			SilentServer();
@@ -110,8 +102,6 @@ namespace Tests
 		[Fact]
 		public void RegisterNeedsValidFieldsRefusesATakenNameAndSignsTheNewAccountIn()
 		{
-			StartServer();
-			StartToLibrary();
 			OpenLoginForm();
 			Assert.True(Phone.Click("registerHere"));
 			Assert.True(Login.regis);
@@ -149,8 +139,6 @@ namespace Tests
 		[Fact]
 		public void BackClosesTheRegisterForm()
 		{
-			StartServer();
-			StartToLibrary();
 			OpenLoginForm();
 			Phone.Click("registerHere");
 			Phone.Click("registerBack");
@@ -163,8 +151,6 @@ namespace Tests
 		[Fact]
 		public void SignOutClearsTheUserAndStartsAsGuest()
 		{
-			StartServer();
-			StartToLibrary();
 			OpenLoginForm();
 			SignIn("demo", "demo123");
 			Phone.Tap("DDOWN");
@@ -184,9 +170,7 @@ namespace Tests
 		[Fact]
 		public void DropdownOpensClosesLogsInAndShowsHelp()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Phone.Tap("DDOWN");
 			Assert.True(Menu.dropdown.anmtr.GetBool("ayoBuka"));
 			Assert.Equal("Log In", Menu.dropdown.btnLog.text);

@@ -75,13 +75,28 @@ namespace Tests
 			Engine.Wait(8);
 		}
 
-		/// <summary>From the guest's public library, the private library with the login form.</summary>
-		protected static void OpenLoginForm()
+		/// <summary>With the server, a start to the guest's public library, back from the AR scan
+		/// that the startup opens.</summary>
+		protected void ToPublicLibrary()
 		{
+			StartServer();
+			StartToLibrary();
 			Phone.Click("backFromScan");
+		}
+
+		/// <summary>From the guest's public library, the private library with the login form.</summary>
+		protected void OpenLoginForm()
+		{
+			ToPublicLibrary();
 			Phone.Tap("PRIVATE");
 			Engine.Wait(0.5f);
 		}
+
+		/// <summary>The names of the tiles on screen.</summary>
+		protected static string[] Shown() { return Phone.Tiles().Select(Phone.Shown).ToArray(); }
+
+		/// <summary>A part of a tile, by the tile's shown name.</summary>
+		protected static GameObject Part(string tile, string part) { return Phone.Find(tile + "/" + part); }
 
 		protected static void Fill(string field, string text)
 		{

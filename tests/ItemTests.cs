@@ -8,17 +8,6 @@ namespace Tests
 {
 	public class ItemTests : AppTest
 	{
-		private static GameObject Part(string tile, string part) { return Phone.Find(tile + "/" + part); }
-
-		private static string[] Shown() { return Phone.Tiles().Select(Phone.Shown).ToArray(); }
-
-		private void ToPublicLibrary()
-		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
-		}
-
 		[Fact]
 		public void TapDownloadsTheItemIntoTheModelsFolder()
 		{
@@ -101,9 +90,7 @@ namespace Tests
 		[Fact]
 		public void DeletePrivateRemovesTheUploadAndListsTheRest()
 		{
-			ToPublicLibrary();
-			Phone.Tap("PRIVATE");
-			Engine.Wait(0.5f);
+			OpenLoginForm();
 			SignIn("demo", "demo123");
 			Phone.Tap("TRASH");
 			Phone.Tap("My Castle");

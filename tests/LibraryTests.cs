@@ -34,18 +34,12 @@ namespace Tests
 			Assert.Equal(0.5f, PageY(0), 2);
 		}
 	
-		private static string[] Shown() { return Phone.Tiles().Select(Phone.Shown).ToArray(); }
-
 		private static Transform Tile(string name) { return Phone.Find(name).transform; }
-
-		private static GameObject Part(string tile, string part) { return Phone.Find(tile + "/" + part); }
 
 		[Fact]
 		public void PublicLibraryShowsAllItemsNineAPageAndDropsThePreviousView()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Phone.Tap("cars");
 			Assert.Equal(new[] { "Mini Cooper", "Vintage Racing Car" }, Shown());
 			Phone.Tap("LIBRARY");
@@ -76,9 +70,7 @@ namespace Tests
 		[Fact]
 		public void CategoryShowsItsTitleItsItemsAndMovesTheHighlight()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Phone.Tap("animals");
 			Assert.Equal("| Animals", Menu.stats.text);
 			Assert.Equal(new[] { "Elephant", "Red Panda" }, Shown());
@@ -94,9 +86,7 @@ namespace Tests
 		[Fact]
 		public void OnDeviceLibraryListsTheDownloadedItems()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Phone.Tap("LIBRARY2");
 			Assert.True(UR_LIB.onLibsPub);
 			Assert.Equal(new[] { "Lohort Gatehouse", "Mini Cooper" }, Shown().OrderBy(n => n));
@@ -107,8 +97,6 @@ namespace Tests
 		[Fact]
 		public void PrivateLibraryShowsTheUploadsAndClosesTheSidebar()
 		{
-			StartServer();
-			StartToLibrary();
 			OpenLoginForm();
 			SignIn("demo", "demo123");
 			Phone.Tap("LIBRARY");
@@ -124,9 +112,7 @@ namespace Tests
 		[Fact]
 		public void SidebarOpensClosesClosesFromTheDimAndWaitsForADownload()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Phone.Tap("CATEGORY");
 			Assert.True(sidebarCategory.categoryPopUp);
 			Assert.Equal("sidebar", Menu.sidebar.category.animation.lastPlayed);
@@ -149,9 +135,7 @@ namespace Tests
 		[Fact]
 		public void TrashShowsAndHidesTheOpenLibrarysDeleteIcons()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Assert.False(Menu.trash.GetComponent<Renderer>().enabled);
 			Phone.Tap("LIBRARY2");
 			Engine.Step();
@@ -168,9 +152,7 @@ namespace Tests
 		[Fact]
 		public void ThumbnailsAreDownloadedCachedAndTilesInViewGetTheirButtons()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Engine.Wait(1);
 			string cached = Application.persistentDataPath + "/Thumbs/Mini_Cooper.octatex";
 			Assert.True(File.Exists(cached));

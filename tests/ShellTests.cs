@@ -132,9 +132,7 @@ namespace Tests
 		[Fact]
 		public void BackShowsTheExitTextTwoMoreReleasesQuitAndATapCancels()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Phone.Key(KeyCode.Escape);
 			Assert.Contains(GUI.drawn, c => c.texture == "pressBackAgainToExit");
 			GUI.QueueClick(new Vector2(540, 1500));
@@ -149,9 +147,7 @@ namespace Tests
 		[Fact]
 		public void InfoShowsItsPictureWhileInfo2()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			PlayerPrefs.SetString("info", "info2");
 			Engine.Step();
 			Assert.True(Menu.info.bgItem.enabled);
@@ -166,9 +162,7 @@ namespace Tests
 		[Fact]
 		public void IntroPagesSwipeCloseAndLeadToTheMainMenu()
 		{
-			StartServer();
-			StartToLibrary();
-			Phone.Click("backFromScan");
+			ToPublicLibrary();
 			Phone.Tap("HELP");
 			Engine.Wait(0.5f);
 			SwObjAwal pages = Menu.instructions.GetComponent<SwObjAwal>();
