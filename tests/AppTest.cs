@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading;
 using Backend;
 using Example;
 using Microsoft.AspNetCore.Builder;
@@ -22,6 +23,13 @@ namespace Tests
 		protected string data;
 		private WebApplication server;
 		private TcpListener silent;
+
+		static AppTest()
+		{
+			// The test's thread waits for requests that the server and the client answer on the
+			// thread pool: enough threads from the start, so none waits for the pool to grow.
+			ThreadPool.SetMinThreads(32, 32);
+		}
 
 		protected AppTest()
 		{

@@ -65,8 +65,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshRenderer : Renderer { }
-
 	public class TextMesh : Component
 	{
 		public string text = string.Empty;
@@ -123,31 +121,28 @@ namespace UnityEngine
 		public float length = 1;
 	}
 
-	/// <summary>Plays clips by name or the default one; playing until the clip's length has passed.</summary>
+	/// <summary>Plays a clip by name or the default one; playing until the clip's length has passed
+	/// (a second for a clip it doesn't hold).</summary>
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public List<AnimationClip> clips = new List<AnimationClip>();
 		[NonSerialized] internal float playingUntil = -1;
 		public string lastPlayed;
 
 		public bool isPlaying { get { return Time.time < playingUntil; } }
 
-		public bool Play() { return Play(clip); }
-
-		public bool Play(string clipName)
+		public bool Play()
 		{
-			AnimationClip c = clips.Find(a => a.name == clipName) ?? (clip != null && clip.name == clipName ? clip : null);
-			lastPlayed = clipName;
-			playingUntil = Time.time + (c == null ? 1 : c.length);
+			if (clip == null) return false;
+			lastPlayed = clip.name;
+			playingUntil = Time.time + clip.length;
 			return true;
 		}
 
-		private bool Play(AnimationClip c)
+		public bool Play(string clipName)
 		{
-			if (c == null) return false;
-			lastPlayed = c.name;
-			playingUntil = Time.time + c.length;
+			lastPlayed = clipName;
+			playingUntil = Time.time + (clip != null && clip.name == clipName ? clip.length : 1);
 			return true;
 		}
 

@@ -13,14 +13,11 @@ namespace UnityEngine
 
 	public enum KeyCode { None, Return, Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public int tapCount;
-		public TouchPhase phase;
 	}
 
 	/// <summary>What the host sets for the next frame: keys pressed and released, touches, the mouse.
@@ -65,12 +62,6 @@ namespace UnityEngine
 	{
 		public static int width = 1080, height = 1920;
 		public static float dpi = 320;
-
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
 	}
 
 	public static class SystemInfo
