@@ -29,7 +29,7 @@ namespace Example
 			string line;
 			while (!Application.quitRequested && (line = Console.ReadLine()) != null)
 			{
-				string[] words = line.Trim().Split(' ', 2);
+				string[] words = line.Split('#')[0].Trim().Split(' ', 2);
 				string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
 				bool done = true;
 				switch (words[0])

@@ -29,7 +29,7 @@ namespace UnityEngine
 		private readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		private byte[] data;
 		private string failure;
-		private volatile bool done, disposed;
+		private bool done, disposed;
 		private AssetBundle bundle;
 
 		public WWW(string url) : this(url, null) { }
@@ -38,7 +38,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			HttpClient http = url.StartsWith("http") ? Client() : null;
-			Engine.inFlight.Add(Task.Run(() => Fetch(http, form)));
+			Engine.inFlight.Add((Task.Run(() => Fetch(http, form)), () => done = !disposed));
 		}
 
 		private static HttpClient Client()
@@ -84,7 +84,6 @@ namespace UnityEngine
 			{
 				failure = e.Message;
 			}
-			done = !disposed;
 		}
 
 		public bool isDone { get { return done; } }
@@ -127,15 +126,16 @@ namespace UnityEngine
 
 	public sealed class Ping
 	{
-		private volatile bool answered;
+		private bool answered;
 
 		public Ping(string address)
 		{
-			Engine.inFlight.Add(Task.Run(() =>
+			Task<bool> reply = Task.Run(() =>
 			{
-				try { answered = new System.Net.NetworkInformation.Ping().Send(address, 1000).Status == System.Net.NetworkInformation.IPStatus.Success; }
-				catch (Exception) { answered = false; }
-			}));
+				try { return new System.Net.NetworkInformation.Ping().Send(address, 1000).Status == System.Net.NetworkInformation.IPStatus.Success; }
+				catch (Exception) { return false; }
+			});
+			Engine.inFlight.Add((reply, () => answered = reply.Result));
 		}
 
 		public bool isDone { get { return answered; } }
