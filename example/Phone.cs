@@ -118,10 +118,11 @@ namespace Example
 		{
 			yield return "level: " + Application.loadedLevelName;
 			if (Menu.cam) yield return "camera: " + (Menu.cam.enabled ? "menu" : Menu.camAR.enabled ? "AR" : "none");
+			List<Transform> tiles = Tiles().ToList();
 			foreach (GameObject g in Engine.Objects())
-				if (g.activeInHierarchy && g.GetComponent<TextMesh>() is TextMesh t && t.text.Length > 0 && !Tiles().Contains(t.transform.parent))
+				if (g.activeInHierarchy && g.GetComponent<TextMesh>() is TextMesh t && t.text.Length > 0 && !tiles.Contains(t.transform.parent))
 					yield return "text " + t.name + ": " + t.text.Replace("\n", " ");
-			foreach (Transform t in Tiles())
+			foreach (Transform t in tiles)
 				yield return "tile: " + Shown(t) + (Child(t, "DL").GetComponent<Renderer>().enabled ? " (downloaded)" : "");
 			foreach (GuiControl c in GUI.drawn) yield return "gui: " + c;
 		}

@@ -22,8 +22,6 @@ namespace Example
 		public static DLFileCtrl downloads;
 		public static bExclusiveAR exclusive;
 		public static bDDown dropdown;
-		public static bLogInOut logInOut;
-		public static bHelp help;
 		public static SwControlAwal intro;
 		public static BG_Login_Anim header;
 		public static _ARefresh refresh;
@@ -342,11 +340,11 @@ namespace Example
 			dd.anmtr = panel.AddComponent<Animator>();
 			GameObject logInOut = Button("Log In", panel.transform, 0, -0.5f, "logInOut");
 			dd.btnLog = logInOut.AddComponent<TextMesh>();
-			bLogInOut lio = Menu.logInOut = logInOut.AddComponent<bLogInOut>();
+			bLogInOut lio = logInOut.AddComponent<bLogInOut>();
 			lio.mMenu = m;
 			lio.bDD = dd;
 			lio.uP = priv;
-			bHelp help = Menu.help = Button("HELP", panel.transform, 0, -1.5f, "help").AddComponent<bHelp>();
+			bHelp help = Button("HELP", panel.transform, 0, -1.5f, "help").AddComponent<bHelp>();
 			help.inst = helpGO;
 			help.dDown = dd.anmtr;
 			help.bAnmtr = dd.bAnmtr;
