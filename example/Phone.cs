@@ -122,8 +122,12 @@ namespace Example
 			foreach (GameObject g in Engine.Objects())
 				if (g.activeInHierarchy && g.GetComponent<TextMesh>() is TextMesh t && t.text.Length > 0 && !tiles.Contains(t.transform.parent))
 					yield return "text " + t.name + ": " + t.text.Replace("\n", " ");
+			if (Menu.downloads && Menu.downloads.gameObject.activeInHierarchy) yield return "download bar: " + (int)(Menu.downloads.FGBar.localScale.x * 100) + " %";
 			foreach (Transform t in tiles)
-				yield return "tile: " + Shown(t) + (Child(t, "DL").GetComponent<Renderer>().enabled ? " (downloaded)" : "");
+			{
+				GameObject dl = Child(t, "DL"); // lifted out of the tile while it downloads
+				yield return "tile: " + Shown(t) + (!dl ? " (downloading)" : dl.GetComponent<Renderer>().enabled ? " (downloaded)" : "");
+			}
 			foreach (GuiControl c in GUI.drawn) yield return "gui: " + c;
 		}
 	}

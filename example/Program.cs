@@ -23,6 +23,7 @@ namespace Example
 		public static void Main(string[] args)
 		{
 			Engine.echo = Console.Out;
+			Engine.requestTimeout = 1; // a slow answer keeps the user waiting no more than this a frame
 			Phone.Start(args.Length > 0 ? args[0] : "phone");
 			Engine.Wait(1);
 			Console.WriteLine(Help);
@@ -34,7 +35,7 @@ namespace Example
 				bool done = true;
 				switch (words[0])
 				{
-					case "tap": done = Phone.Tap(rest); break;
+					case "tap": done = Phone.Tap(rest); Engine.Step(); break; // the next frame shows what it did
 					case "click": done = Phone.Click(rest); break;
 					case "type": Phone.Type(rest); break;
 					case "clear": Phone.Type(new string('\b', 40)); break;

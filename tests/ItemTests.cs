@@ -38,6 +38,8 @@ namespace Tests
 			WWW running = mainMenu.www;
 			Engine.Step();
 			Assert.Equal("0 %", Menu.downloads.mainStats.text);
+			Assert.Contains("tile: Elephant (downloading)", Phone.Show());
+			Assert.Contains("download bar: 0 %", Phone.Show());
 			Phone.Tap("Red Panda");
 			Assert.Same(running, mainMenu.www);
 			Assert.Equal("Elephant", Phone.Find("StatsFName").GetComponent<TextMesh>().text);

@@ -1,13 +1,16 @@
 // Small working replacement of the app's web backend, which can't be had here. It takes the
 // requests the app sends through the proxy setting (absolute URLs, any host name) and does the
 // work on a data folder: accounts, each user's uploads, public items (a folder per category),
-// exclusive AR files, thumbnails and the app's current version.
+// exclusive AR files, thumbnails and the app's current version. `--delay <seconds>` holds each
+// file it serves that long, as a slow network does.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.Json;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
@@ -31,19 +34,26 @@ namespace Backend
 		{
 			string data = args.SkipWhile(a => a != "--data").Skip(1).FirstOrDefault() ?? Path.Combine(AppContext.BaseDirectory, "data");
 			string url = args.SkipWhile(a => a != "--urls").Skip(1).FirstOrDefault() ?? "http://127.0.0.1:8088";
-			WebApplication app = Build(data, url);
+			double delay = double.Parse(args.SkipWhile(a => a != "--delay").Skip(1).FirstOrDefault() ?? "0", CultureInfo.InvariantCulture);
+			WebApplication app = Build(data, url, delay);
 			app.Run();
 		}
 
-		/// <summary>The server on a data folder, bound to a loopback address (port 0 takes a free one).</summary>
-		public static WebApplication Build(string data, string url)
+		/// <summary>The server on a data folder, bound to a loopback address (port 0 takes a free one);
+		/// each file it serves is held for the delay, in seconds.</summary>
+		public static WebApplication Build(string data, string url, double delay = 0)
 		{
 			WebApplicationBuilder builder = WebApplication.CreateBuilder();
 			builder.Logging.ClearProviders();
 			builder.WebHost.UseUrls(url);
 			WebApplication app = builder.Build();
 			var backend = new Store(Path.GetFullPath(data));
-			app.Map("/{**path}", (HttpContext context) => backend.Answer(context));
+			app.Map("/{**path}", async (HttpContext context) =>
+			{
+				IResult answer = backend.Answer(context);
+				if (delay > 0 && answer is IFileHttpResult) await Task.Delay(TimeSpan.FromSeconds(delay), context.RequestAborted);
+				return answer;
+			});
 			return app;
 		}
 	}
