@@ -20,14 +20,17 @@ namespace Example
 			if (!File.Exists(apk)) ZipFile.CreateFromDirectory(Path.Combine(AppContext.BaseDirectory, "package"), apk);
 			Engine.Init(Path.Combine(folder, "storage"), apk);
 			Scenes.Register();
+			Models.Register();
 			Engine.LoadLevel("loading");
 		}
 
-		/// <summary>The AR tracker finds a target: its name in "TFTF", "RunOnce" cleared.</summary>
+		/// <summary>The AR tracker finds a target: its name in "TFTF", "RunOnce" cleared, and "reset"
+		/// stored, so the content of a target seen again starts again.</summary>
 		public static void Found(string target)
 		{
 			PlayerPrefs.SetString("TFTF", target);
 			PlayerPrefs.DeleteKey("RunOnce");
+			PlayerPrefs.SetString("reset", "1");
 		}
 
 		public static void Lost() { PlayerPrefs.DeleteKey("TFTF"); }
@@ -102,15 +105,65 @@ namespace Example
 		public static void Swipe(bool toLeft)
 		{
 			float from = toLeft ? 0.9f : 0.05f, to = toLeft ? 0.05f : 0.9f;
+			Move(new Vector2(Screen.width * from, Screen.height / 2f), new Vector2(Screen.width * (to - from), 0), null);
+		}
+
+		/// <summary>A finger drag from the object's place on screen, half the screen's width that
+		/// way: a press on it, the move, and its release.</summary>
+		public static bool Drag(string what, float dx, float dy)
+		{
+			GameObject g = Find(what);
+			if (!g) return false;
+			Vector3 p = g.transform.position - Menu.cam.transform.position;
+			Engine.Mouse(g, "OnMouseDown");
+			Move(new Vector2(p.x * 100 + Screen.width / 2f, p.y * 100 + Screen.height / 2f), new Vector2(dx * Screen.width / 2, dy * Screen.width / 2), g);
+			return true;
+		}
+
+		/// <summary>One finger (a touch and the mouse) pressed, moved by this much over four frames and
+		/// lifted, released on the object pressed if there is one.</summary>
+		private static void Move(Vector2 from, Vector2 by, GameObject pressed)
+		{
 			Input.mouseHeld = Input.mouseDown = true;
 			for (int i = 0; i <= 4; i++)
 			{
-				Input.mousePosition = new Vector3(Screen.width * (from + (to - from) * i / 4), Screen.height / 2f, 0);
+				Input.mousePosition = new Vector3(from.x + by.x * i / 4, from.y + by.y * i / 4, 0);
+				Input.touches.Clear();
+				Input.touches.Add(new Touch { position = Input.mousePosition, deltaPosition = new Vector2(i == 0 ? 0 : by.x / 4, i == 0 ? 0 : by.y / 4), tapCount = 1 });
 				Engine.Step();
 			}
+			if (pressed) Engine.Mouse(pressed, "OnMouseUp");
+			Input.touches.Clear();
 			Input.mouseHeld = false;
 			Input.mouseUp = true;
 			Engine.Step();
+		}
+
+		/// <summary>The models on screen: played (under GOLoad), or on the target found.</summary>
+		private static IEnumerable<Transform> ModelsShown()
+		{
+			if (!Menu.main) yield break;
+			var holders = new List<Transform> { Menu.main.GOLoad.transform };
+			foreach (Transform target in Menu.targets.transform)
+				if (target.name == PlayerPrefs.GetString("TFTF")) holders.Add(target.GetChild(0));
+			foreach (Transform holder in holders)
+				foreach (Transform model in holder)
+					if (model.gameObject.activeInHierarchy && model.name != "downloadIcon") yield return model;
+		}
+
+		/// <summary>A model and each of its parts: its place, its picture and what its animation or
+		/// sound plays.</summary>
+		private static IEnumerable<string> Parts(Transform part, string indent)
+		{
+			string shown = indent + part.name + " at " + part.position;
+			if (part.GetComponent<Renderer>() is Renderer r && r.enabled && r.material.mainTexture)
+				shown += ", picture " + r.material.mainTexture.name + (r.material.mainTextureOffset.x != 0 || r.material.mainTextureOffset.y != 0 ? " offset " + r.material.mainTextureOffset : "");
+			if (part.GetComponent<Animation>() is Animation a && a.isPlaying) shown += ", playing " + a.lastPlayed;
+			if (part.GetComponent<AudioSource>() is AudioSource s && s.isPlaying) shown += ", sound " + s.clip.name;
+			yield return shown;
+			foreach (Transform child in part)
+				if (child.gameObject.activeInHierarchy)
+					foreach (string p in Parts(child, indent.Trim().Length > 0 ? "  " : indent + "  ")) yield return p;
 		}
 
 		/// <summary>What is on screen: the level, the texts shown, the tiles and the drawn controls.</summary>
@@ -128,6 +181,10 @@ namespace Example
 				GameObject dl = Child(t, "DL"); // lifted out of the tile while it downloads
 				yield return "tile: " + Shown(t) + (!dl ? " (downloading)" : dl.GetComponent<Renderer>().enabled ? " (downloaded)" : "");
 			}
+			if (Menu.sliding && (SystemInfo.deviceModel == "iPhone" || SystemInfo.deviceModel == "iPod Touch"))
+				yield return "sliding panel at " + Menu.sliding.transform.position + ", handle " + Menu.sliding.slider.material.mainTexture.name;
+			foreach (Transform model in ModelsShown())
+				foreach (string part in Parts(model, "model: ")) yield return part;
 			foreach (GuiControl c in GUI.drawn) yield return "gui: " + c;
 		}
 	}

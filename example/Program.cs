@@ -14,6 +14,7 @@ namespace Example
   type <text>          type into the focused field; clear: erase what it holds
   key back|return      press and release a key (back is the phone's Back key)
   swipe left|right     drag a finger across the screen
+  drag <name> left|right|up|down   press on an object, drag the finger that way, release
   wait <seconds>       let time pass
   found <target>       the camera sees an AR target; lost: it no longer does
   pause / resume       the phone's power key
@@ -24,6 +25,7 @@ namespace Example
 		{
 			Engine.echo = Console.Out;
 			Engine.requestTimeout = 1; // a slow answer keeps the user waiting no more than this a frame
+			SystemInfo.deviceModel = Environment.GetEnvironmentVariable("DEVICE_MODEL") ?? SystemInfo.deviceModel;
 			Phone.Start(args.Length > 0 ? args[0] : "phone");
 			Engine.Wait(1);
 			Console.WriteLine(Help);
@@ -41,6 +43,7 @@ namespace Example
 					case "clear": Phone.Type(new string('\b', 40)); break;
 					case "key": Phone.Key(rest == "back" ? KeyCode.Escape : KeyCode.Return); break;
 					case "swipe": Phone.Swipe(rest == "left"); break;
+					case "drag": done = Drag(rest); break;
 					case "wait": Engine.Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
 					case "found": Phone.Found(rest); Engine.Step(); break;
 					case "lost": Phone.Lost(); Engine.Step(); break;
@@ -53,6 +56,14 @@ namespace Example
 				}
 				if (!done) Console.WriteLine("nothing on screen is called " + rest);
 			}
+		}
+
+		/// <summary>"drag <name> left|right|up|down".</summary>
+		private static bool Drag(string what)
+		{
+			int last = what.LastIndexOf(' ');
+			string way = what.Substring(last + 1);
+			return Phone.Drag(what.Substring(0, Math.Max(last, 0)), way == "right" ? 1 : way == "left" ? -1 : 0, way == "up" ? 1 : way == "down" ? -1 : 0);
 		}
 	}
 }

@@ -28,6 +28,7 @@ namespace Example
 		public static UpdateLink updateLink;
 		public static exitApp exit;
 		public static infoMainCtrl info;
+		public static sideBarBackUp sliding;
 		public static Camera cam, camAR;
 		public static GameObject targets, videoTargets, loading, instructions, BTNS;
 		public static TextMesh stats, sumAll;
@@ -101,13 +102,15 @@ namespace Example
 		{
 			GameObject camGO = Make("Main Camera", null, 0, 0, -10, tag: "MainCamera");
 			Menu.cam = camGO.AddComponent<Camera>();
-			GameObject camARGO = Make("AR Camera", null, 0, 0, -10);
+			// Both cameras are main cameras: Camera.main is the one enabled.
+			GameObject camARGO = Make("AR Camera", null, 0, 0, -10, tag: "MainCamera");
 			Menu.camAR = camARGO.AddComponent<Camera>();
 			mainMenu m = Menu.main = Make("mainMenu").AddComponent<mainMenu>();
 			m.cam = Menu.cam;
 			m.camAR = Menu.camAR;
 			m.GOLoad = Make("GOLoad", null, 0, 0, 5);
 			m.UDTBuild = Make("UDTBuilder", active: false);
+			m.UDTBuild.AddComponent<UserTarget>().models = m.GOLoad.transform;
 			m.addCam = Make("addCam", active: false);
 			m.bsInfo = Make("bsInfo", active: false);
 			Pic(m.bsInfo, "infoBackground");
@@ -237,8 +240,9 @@ namespace Example
 			dlc.mainStats = Label("mainStats", downloading.transform);
 			TextMesh statsFName = Label("StatsFName", downloading.transform);
 
-			// The exclusive AR targets, the tracker's part played by the host.
-			GameObject targets = Menu.targets = Make("targets", active: false);
+			// The exclusive AR targets, the tracker's part played by the host, in front of the
+			// camera as GOLoad is.
+			GameObject targets = Menu.targets = Make("targets", null, 0, 0, 5, active: false);
 			itEAR ship = Target("ship", targets.transform).AddComponent<itEAR>();
 			ship.mMenu = m; ship.tDownloading = downloadIcon; ship.loading = login.loading; ship.mainStats = dlc.mainStats;
 			itEARImg poster = Target("poster", targets.transform).AddComponent<itEARImg>();
@@ -253,7 +257,7 @@ namespace Example
 			tour.mMenu = m; tour.tDownloading = downloadIcon;
 			tour.vid = Make("cityTourVideo", templates.transform);
 			tour.vid.AddComponent<Renderer>();
-			GameObject videoTargets = Menu.videoTargets = Make("videoTargets", active: false);
+			GameObject videoTargets = Menu.videoTargets = Make("videoTargets", null, 0, 0, 5, active: false);
 			itEARVid trailer = Target("trailer", videoTargets.transform).AddComponent<itEARVid>();
 			trailer.mMenu = m; trailer.tDownloading = downloadIcon;
 			trailer.vid = Make("trailerVideo", templates.transform);
@@ -371,6 +375,29 @@ namespace Example
 			Menu.updateLink.tex = Tex("updateNow");
 			Menu.exit = Make("exit").AddComponent<exitApp>();
 			Menu.exit.exitText = Tex("pressBackAgainToExit");
+
+			// The side panel, placed for the layout: its header and container, the portrait
+			// panel, the sliding panel with its handle (it slides on an iPhone or iPod Touch only)
+			// and the background picture.
+			sideBar side = Make("sidePanel").AddComponent<sideBar>();
+			Pic(side.gameObject, "sidePanel");
+			side.cam = Menu.cam;
+			side.bgHeader = Make("sidePanelHeader", side.transform).transform;
+			Pic(side.bgHeader.gameObject, "sidePanelHeader");
+			side.bContai = Pic(Make("sidePanelContainer", side.transform), "sidePanelContainer");
+			side.bgTex = Texs("sidePanel", "sidePanelHeader", "sidePanelPortrait");
+			Make("sidePanelPortrait").AddComponent<sideBarPotrait>().cam = Menu.cam;
+			sideBarBackUp sliding = Menu.sliding = Make("slidingPanel", null, 0, 0, -5.35f).AddComponent<sideBarBackUp>();
+			Pic(sliding.gameObject, "slidingPanel");
+			sliding.cam = Menu.cam;
+			sliding.slider = Pic(Make("sliderHandle", sliding.transform, 2), "arrowRight");
+			sliding.slider.gameObject.AddComponent<BoxCollider>();
+			sliding.bgTex = Texs("slidingPanel", "slidingPanelIphone");
+			sliding.texR = Tex("arrowRight");
+			sliding.texL = Tex("arrowLeft");
+			texture background = Make("background", null, 0, 0, 10).AddComponent<texture>();
+			background.gameObject.AddComponent<Renderer>();
+			background.selTex = Tex("background");
 		}
 
 		/// <summary>A view of pages: its swipe control, shared by both swipe scripts.</summary>

@@ -2,6 +2,8 @@
 # Starts the app with the backend's replacement: builds everything, starts the server on a loopback
 # port, points http_proxy at it and runs the example on a phone folder (./phone by default).
 # DELAY=<seconds> has the server hold each file it serves that long, as a slow network does.
+# DEVICE_MODEL=<model> is the phone's model (an Android phone by default; iPhone or iPod Touch slide
+# the side panel).
 set -euo pipefail
 cd "$(dirname "$0")/.."
 dotnet build ARLibrary.sln -v q -nologo >/dev/null

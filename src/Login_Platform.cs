@@ -48,9 +48,7 @@ public class rotMultiTexture:MonoBehaviour{
     }
     
     void Update (){    
-        // GetTouch(0) throws when there is no touch, so this frame assumes at least one finger is
-        // down.
-        if(Input.GetTouch(0).tapCount>=1 && dragging){
+        if(Input.touchCount>0 && Input.GetTouch(0).tapCount>=1 && dragging){
             speed.x=Input.GetTouch(0).deltaPosition.x/50;     
             speed.y=Input.GetTouch(0).deltaPosition.y/60;   
             // Smooths the drag speed so release keeps a steady momentum rather than the last
@@ -118,7 +116,7 @@ public class rotTexture:MonoBehaviour{
                 renderer.material.mainTextureScale=new Vector2(1.12f,1f);
                 renderer.material.mainTextureOffset=new Vector2(0.75f,0);
             }
-            if(Input.GetTouch(0).tapCount>=1 && dragging){
+            if(Input.touchCount>0 && Input.GetTouch(0).tapCount>=1 && dragging){
                 speed.x=Input.GetTouch(0).deltaPosition.x/50;     
                 speed.y=Input.GetTouch(0).deltaPosition.y/60;   
                 avgSpeed.x=Mathf.Lerp(avgSpeed.x,speed.x,Time.deltaTime*5);

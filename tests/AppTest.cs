@@ -100,6 +100,31 @@ namespace Tests
 			Engine.Wait(0.5f);
 		}
 
+		/// <summary>Starts with the server; the startup puts the app in the AR scan.</summary>
+		protected void StartScanning()
+		{
+			StartToLibrary();
+			Assert.True(bExclusiveAR.onEAR);
+		}
+
+		/// <summary>The AR tracker finds the target; what it holds is fetched or loaded.</summary>
+		protected static void Find(string target)
+		{
+			Phone.Found(target);
+			Engine.Step(4);
+		}
+
+		/// <summary>From the public library, a tap on the item's tile downloads it, another plays
+		/// it: the model loaded from its bundle and shown.</summary>
+		protected static GameObject Play(string item)
+		{
+			Phone.Tap(item);
+			Engine.Step(2);
+			Phone.Tap(item);
+			Engine.Step(3);
+			return Menu.main.GOLoad.transform.GetChild(0).gameObject;
+		}
+
 		/// <summary>The names of the tiles on screen.</summary>
 		protected static string[] Shown() { return Phone.Tiles().Select(Phone.Shown).ToArray(); }
 
@@ -125,6 +150,7 @@ namespace Tests
 			server?.StopAsync().Wait();
 			silent?.Stop();
 			Engine.requestTimeout = 10;
+			SystemInfo.deviceModel = "Android phone";
 			try { Directory.Delete(folder, true); } catch (IOException) { }
 		}
 	}

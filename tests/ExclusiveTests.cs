@@ -9,19 +9,6 @@ namespace Tests
 	{
 		private static Transform Anchor(string target) { return GameObject.Find(target).transform.GetChild(0); }
 
-		/// <summary>Starts with the server; the startup puts the app in the AR scan.</summary>
-		private void StartScanning()
-		{
-			StartToLibrary();
-			Assert.True(bExclusiveAR.onEAR);
-		}
-
-		private void Find(string target)
-		{
-			Phone.Found(target);
-			Engine.Step(4);
-		}
-
 		[Fact]
 		public void ScanModeFromStartupAndFromTheButtonAndBack()
 		{

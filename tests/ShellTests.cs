@@ -148,14 +148,16 @@ namespace Tests
 		public void InfoShowsItsPictureWhileInfo2()
 		{
 			ToPublicLibrary();
-			PlayerPrefs.SetString("info", "info2");
-			Engine.Step();
+			Play("Solar System");
 			Assert.True(Menu.info.bgItem.enabled);
 			Assert.Contains(GUI.drawn, c => c.texture == "info4");
-			PlayerPrefs.SetString("info", "info1");
+			Phone.Click("back");
 			Engine.Step();
 			Assert.False(Menu.info.bgItem.enabled);
 			Assert.DoesNotContain(GUI.drawn, c => c.texture == "info4");
+			Assert.False(Menu.main.bsInfo.activeSelf);
+			Play("Happy Robot");
+			Assert.False(Menu.info.bgItem.enabled);
 			Assert.True(Menu.main.bsInfo.activeSelf);
 		}
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (not the engine itself): WWW does real requests (http through the
 // http_proxy setting, file:// from the disk, jar:file:// from the app package), Ping a real
 // reachability check. AssetBundle is the renderer's format and is not rebuilt: its main asset is a
-// new GameObject named by the file's text. AndroidJavaClass, the Java plug-in side, only logs.
+// new GameObject named by the file's text, made by the host's builder for that name when it has
+// one. AndroidJavaClass, the Java plug-in side, only logs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -98,7 +99,7 @@ namespace UnityEngine
 			get
 			{
 				if (bundle == null && done && failure == null)
-					bundle = new AssetBundle { mainAsset = new GameObject(text, true) };
+					bundle = new AssetBundle { name = text };
 				return bundle;
 			}
 		}
@@ -115,11 +116,14 @@ namespace UnityEngine
 
 	public sealed class AssetBundle : Object
 	{
-		public Object mainAsset;
+		private Object main;
+
+		/// <summary>Made when first asked for.</summary>
+		public Object mainAsset { get { return main ?? (main = Engine.Asset(name)); } }
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{
-			Engine.DestroyNow(mainAsset);
+			Engine.DestroyNow(main);
 			Engine.DestroyNow(this);
 		}
 	}

@@ -72,7 +72,7 @@ namespace UnityEngine
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string name) : this(name, false) { }
+		public GameObject(string name) : this(name, Engine.buildingAsset) { }
 
 		internal GameObject(string name, bool asset)
 		{
