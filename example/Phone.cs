@@ -151,11 +151,11 @@ namespace Example
 					if (model.gameObject.activeInHierarchy && model.name != "downloadIcon") yield return model;
 		}
 
-		/// <summary>A model and each of its parts: its place, its picture and what its animation or
-		/// sound plays.</summary>
-		private static IEnumerable<string> Parts(Transform part, string indent)
+		/// <summary>A model (after the prefix) and each of its parts (indented): its place, its picture
+		/// and what its animation or sound plays.</summary>
+		private static IEnumerable<string> Parts(Transform part, string prefix, string indent)
 		{
-			string shown = indent + part.name + " at " + part.position;
+			string shown = prefix + part.name + " at " + part.position;
 			if (part.GetComponent<Renderer>() is Renderer r && r.enabled && r.material.mainTexture)
 				shown += ", picture " + r.material.mainTexture.name + (r.material.mainTextureOffset.x != 0 || r.material.mainTextureOffset.y != 0 ? " offset " + r.material.mainTextureOffset : "");
 			if (part.GetComponent<Animation>() is Animation a && a.isPlaying) shown += ", playing " + a.lastPlayed;
@@ -163,7 +163,7 @@ namespace Example
 			yield return shown;
 			foreach (Transform child in part)
 				if (child.gameObject.activeInHierarchy)
-					foreach (string p in Parts(child, indent.Trim().Length > 0 ? "  " : indent + "  ")) yield return p;
+					foreach (string p in Parts(child, indent, indent + "  ")) yield return p;
 		}
 
 		/// <summary>What is on screen: the level, the texts shown, the tiles and the drawn controls.</summary>
@@ -184,7 +184,7 @@ namespace Example
 			if (Menu.sliding && (SystemInfo.deviceModel == "iPhone" || SystemInfo.deviceModel == "iPod Touch"))
 				yield return "sliding panel at " + Menu.sliding.transform.position + ", handle " + Menu.sliding.slider.material.mainTexture.name;
 			foreach (Transform model in ModelsShown())
-				foreach (string part in Parts(model, "model: ")) yield return part;
+				foreach (string part in Parts(model, "model: ", "  ")) yield return part;
 			foreach (GuiControl c in GUI.drawn) yield return "gui: " + c;
 		}
 	}
