@@ -155,10 +155,6 @@ namespace Example
 			register.RegContainer = Tex("registerContainer");
 			register.RegButton = Tex("Register");
 			register.BackButton = Tex("registerBack");
-			register.userString = "Username";
-			register.passString = "Password";
-			register.cityString = "City";
-			register.countryString = "Country";
 			m.regForm = register.gameObject;
 			Animation downloadIcon = Make("downloadIcon", templates.transform).AddComponent<Animation>();
 			Pic(downloadIcon.gameObject, "downloadIcon");

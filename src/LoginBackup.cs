@@ -74,7 +74,7 @@ public class LoginBackup : MonoBehaviour
 					Application.OpenURL("http://www.ar-portal.example/AR");
 			}
 
-			if (userOK == true && dataUpload == string.Empty && !siip)
+			if (userOK == true && dataUser != string.Empty && dataUpload == string.Empty && !siip)
 				StartCoroutine(getUploads());
 		}
 	}
@@ -136,6 +136,7 @@ public class LoginBackup : MonoBehaviour
 		if (!string.IsNullOrEmpty(getupload_url.error)) {
 			siip = false;
 			dataUpload = getupload_url.error;
+			loading.SetActiveRecursively(false);
 			yield break;
 		}
 
@@ -161,6 +162,8 @@ public class LoginBackup : MonoBehaviour
 		
 		if (!string.IsNullOrEmpty(getPublic.error)) {
 			siip = false;
+			dataUpload = getPublic.error;
+			loading.SetActiveRecursively(false);
 			yield break;
 		}
 		

@@ -6,10 +6,10 @@ public class _Register : MonoBehaviour {
 
 	public string nameString = "Name";
 	public string emailString = "email@sample.com";
-	public string userString = "username";
-	public string passString = "password";
-	public string cityString = "city";
-	public string countryString = "country";
+	public string userString = "Username";
+	public string passString = "Password";
+	public string cityString = "City";
+	public string countryString = "Country";
 	bool signUp;
 	public Rect rectRegContainer;
 	public Texture2D RegContainer;

@@ -267,7 +267,7 @@ public class Login : MonoBehaviour {
 	}
 
 	IEnumerator getUploads(){
-      	getupload_url=new WWW(UploadDataURL+"?username="+PlayerPrefs.GetString("name"));
+      	getupload_url=new WWW(UploadDataURL+"?username="+WWW.EscapeURL(PlayerPrefs.GetString("name")));
 		yield return getupload_url;
       	if (!string.IsNullOrEmpty(getupload_url.error)){
 			offlineMode=true;
