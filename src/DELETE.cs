@@ -27,7 +27,7 @@ public class DELETE : MonoBehaviour {
 		}
 		else if ( URPriv_LIB.onPrivLibs == true ) {
 			if ( fName.text != "In progress ..." ) {
- 				WWW www00 = new WWW(delfileURL + "?fname=" + fName.text.Replace( "\n", " " ).Replace( " ", "_" ) + ".lanvilix" + "&username=" + PlayerPrefs.GetString("name"));
+ 				WWW www00 = new WWW(delfileURL + "?fname=" + WWW.EscapeURL(fName.text.Replace( "\n", " " ).Replace( " ", "_" ) + ".lanvilix") + "&username=" + WWW.EscapeURL(PlayerPrefs.GetString("name")));
 				sSwipe.enabled = false;
 				sSwipe.swipeCtrl.enabled = false;
 				Login.chkMode = true;

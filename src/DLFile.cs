@@ -67,10 +67,11 @@ s = mMenu.lkDL + PlayerPrefs.GetString("cat" + fName.text.Replace ("\n", " ")) +
 		// The thumbnail is lifted six levels up so it stays visible while its category is hidden;
 		// parentAsli is kept so it can be put back.
 		transform.parent = transform.parent.parent.parent.parent.parent.parent;
-		// Waits on the shared request, so only one download can be followed at a time.
+		// Waits on the shared request, so only one download can be followed at a time; a cancel
+		// clears it and takes the failed download's path.
 		yield return mainMenu.www;
 		count = false;
-		if (mainMenu.www.error==null){
+		if (mainMenu.www != null && mainMenu.www.error==null){
 			mainStats.text = "";
 			mainStats.gameObject.SetActiveRecursively(false);	
 			downloading.SetActiveRecursively(false);

@@ -362,7 +362,7 @@ public class thumbnails:MonoBehaviour
     }
     IEnumerator SaveDownloaded (){
         // The PNG bytes are cached under the .octatex extension and read back as an image later.
-        byte[] bytes=www.texture.EncodeToPNG();yield return bytes;
+        byte[] bytes=thumbs.EncodeToPNG();yield return bytes;
         File.WriteAllBytes(tempPath+fName.text.Replace("\n"," ").Replace(" ","_")+".octatex",bytes);
         DLed=true;DLing=false;enabled=false;
     }

@@ -73,6 +73,9 @@ namespace Tests
 			Assert.False(mainMenu.loading);
 			Assert.False(Menu.downloads.gameObject.activeSelf);
 			Assert.Equal("btns", Part("Elephant", "DL").transform.parent.name);
+			Engine.Step();
+			Assert.DoesNotContain(Engine.log, l => l.Contains("Exception"));
+			Assert.False(Part("Elephant", "DL").GetComponent<Renderer>().enabled);
 		}
 
 		[Fact]

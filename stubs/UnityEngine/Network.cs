@@ -30,7 +30,8 @@ namespace UnityEngine
 		private readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		private byte[] data;
 		private string failure;
-		private bool done, disposed;
+		private bool done;
+		internal bool disposed;
 		private AssetBundle bundle;
 
 		public WWW(string url) : this(url, null) { }
