@@ -41,7 +41,7 @@ public class btnController:MonoBehaviour{
         }
     }
     private void opeLink(string u){
-        if(!u.Contains("http://"))
+        if(!u.Contains("http://") && !u.Contains("https://"))
             Application.OpenURL("http://"+u);
         else
             Application.OpenURL(u);
@@ -145,7 +145,7 @@ public class objController:MonoBehaviour{
         }
     }
     private void opeLink(string u){
-        if(!u.Contains("http://"))
+        if(!u.Contains("http://") && !u.Contains("https://"))
             Application.OpenURL("http://"+u);
         else
             Application.OpenURL(u);

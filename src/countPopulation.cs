@@ -12,7 +12,7 @@ public class countPopulation : MonoBehaviour
 	
 	public virtual void Update() 
 	{
-		if(PlayerPrefs.HasKey("reset"))
+		if(PlayerPrefs.HasKey("reset") && !activePopulation) // not while a count runs
 		{
 			activePopulation = false;
 			count = 0;
@@ -39,5 +39,6 @@ public class countPopulation : MonoBehaviour
 		
 		populationText.text = string.Format("{0:#,###0}",populationNumber);
 		PlayerPrefs.DeleteKey("reset");
+		activePopulation = false;
 	}
 }

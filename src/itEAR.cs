@@ -72,6 +72,7 @@ public class itEAR : MonoBehaviour
 				Destroy(downloadIcon);
 				PlayerPrefs.DeleteKey("EAR");
 				Application.runInBackground = false;
+				onDL = false;
 			}
 		}
 		else if (fbx == null && transform.GetChild(0).GetChildCount() == 0 && File.Exists(localFile) && !onDL)

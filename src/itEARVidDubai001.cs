@@ -102,6 +102,13 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 						UnityEngine.Object.Destroy(tempDL);
 						onDL = false;
 					}
+					else
+					{
+						onDL = false;
+						UnityEngine.Object.Destroy(tempDL);
+						UnityEngine.Application.runInBackground = false;
+						UnityEngine.PlayerPrefs.DeleteKey("EAR");
+					}
 				}
 				else
 				{
@@ -150,6 +157,8 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 				UnityEngine.PlayerPrefs.SetString("forceBtn", "289)29*@%#");
 				UnityEngine.PlayerPrefs.SetString("EAR", "yayaya");
 				yield return www;
+				// A frame for RetrieveBundle to write the model file before it is loaded, as above.
+				yield return new System.Func<string, IEnumerator>(RetrieveBundle);
 				if (www.error == null)
 				{
 					UnityEngine.PlayerPrefs.DeleteKey(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)));
@@ -164,6 +173,13 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 					UnityEngine.Application.runInBackground = false;
 					UnityEngine.Object.Destroy(tempDL);
 					onDL = false;
+				}
+				else
+				{
+					onDL = false;
+					UnityEngine.Object.Destroy(tempDL);
+					UnityEngine.Application.runInBackground = false;
+					UnityEngine.PlayerPrefs.DeleteKey("EAR");
 				}
 			}
 			else
@@ -250,6 +266,8 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 		{
 			string s = fPath;
 			fbx = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(www.assetBundle.mainAsset, this.transform.GetChild(0).position, this.transform.GetChild(0).rotation);
+			// The model is copied out, so the bundle is let go and can be loaded again.
+			www.assetBundle.Unload(false);
 			// The parent is found by the marker name taken from the file path. For example,
 			// ".../dubai_001.octagons" gives "dubai_001", and the model goes under that object's
 			// first child. The lookup depends on the marker GameObject being named exactly like

@@ -49,7 +49,7 @@ public class sshowController : MonoBehaviour {
 	        }
 	    }
 	    else { //IF ITS THE LAST INDEX
-	        if (efx == efxSS.none) {                    
+	        if (efx == efxSS.none && imgs.Length > 0) {                    
 	            cT = 0;
 	            target.material.mainTexture = imgs[cT];
 	        }
@@ -60,8 +60,7 @@ public class sshowController : MonoBehaviour {
 	}
 	
 	private void pTex() {
-	    // Stepping back from index 0 wraps to the last image. If imgs is empty, that index is -1
-	    // and the lookup throws.
+	    // Stepping back from index 0 wraps to the last image; with no images nothing changes.
 	    if (cT > 0) { //IF CURRENT TEXTURE INDEX IS NOT THE FIRST INDEX
 	        // IF TEXTURE CHANGE EFFECT
 	        if (efx == efxSS.none) {                    
@@ -73,7 +72,7 @@ public class sshowController : MonoBehaviour {
 	        }
 	    }
 	    else { //IF ITS THE FIRST INDEX
-	        if (efx == efxSS.none) {                    
+	        if (efx == efxSS.none && imgs.Length > 0) {                    
 	            cT = imgs.Length-1;
 	            target.material.mainTexture = imgs[cT];
 	        }

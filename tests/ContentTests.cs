@@ -37,6 +37,9 @@ namespace Tests
 			Assert.Equal("redRobot", Texture(body));
 			Phone.Click("link");
 			Assert.Equal("http://shop.example/happy-robot", Application.opened.Last());
+			body.transform.parent.GetComponent<btnController>().buttons[1].URL = "https://shop.example/robot";
+			Phone.Click("link");
+			Assert.Equal("https://shop.example/robot", Application.opened.Last());
 			Phone.Click("dance");
 			Assert.Equal("dance", body.GetComponent<Animation>().lastPlayed);
 			Assert.True(body.GetComponent<Animation>().isPlaying);
@@ -48,6 +51,11 @@ namespace Tests
 			Assert.Equal("redRobot", Texture(body));
 			Phone.Tap("antenna");
 			Assert.Equal("blueRobot", Texture(body));
+			objController antenna = GameObject.Find("antenna").GetComponent<objController>();
+			antenna.fungsi = functObj.Buka_Link;
+			antenna.URL = "https://shop.example/antenna";
+			Phone.Tap("antenna");
+			Assert.Equal("https://shop.example/antenna", Application.opened.Last());
 		}
 
 		[Fact]

@@ -55,6 +55,9 @@ namespace Tests
 			Find("ship");
 			Assert.Equal(0, Anchor("ship").childCount);
 			Assert.False(PlayerPrefs.HasKey("EAR"));
+			File.WriteAllText(data + "/exclusive/obj/andro/ship.octagons", "Ship model");
+			Find("ship");
+			Assert.Equal("Ship model", Anchor("ship").GetChild(0).name);
 		}
 
 		[Fact]
@@ -121,6 +124,22 @@ namespace Tests
 			Find("city_tour");
 			Assert.Equal("City Tour model", Anchor("city_tour").GetChild(0).name);
 			Assert.True(Phone.Find("city_tour/cityTourVideo").activeInHierarchy);
+
+			// The video comes but the model doesn't, once with no video cached and once with it.
+			File.Delete(mainMenu.path + "/city_tour.m4v");
+			File.Delete(mainMenu.path + "/city_tour.octagons");
+			File.WriteAllText(data + "/exclusive/vid/city_tour.m4v", "city tour video");
+			StartScanning();
+			Find("city_tour");
+			Assert.True(File.Exists(mainMenu.path + "/city_tour.m4v"));
+			Assert.False(Application.runInBackground);
+			Find("city_tour");
+			Assert.Equal(0, Anchor("city_tour").childCount);
+			Assert.False(Application.runInBackground);
+			File.WriteAllText(data + "/exclusive/obj/andro/city_tour.octagons", "City Tour model");
+			Find("city_tour");
+			Engine.Step(3);
+			Assert.Equal("City Tour model", Anchor("city_tour").GetChild(0).name);
 		}
 	}
 }
