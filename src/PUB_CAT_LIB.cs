@@ -114,13 +114,13 @@ public class PUB_CAT_LIB : MonoBehaviour
 	{
 
 		sSwipe.gameObject.SetActiveRecursively(true);
-		float f1, f2;
+		float columns, perGroup;
 		if (PlayerPrefs.GetString("curDev") == "L") {
-			f1 = 6;
-			f2 = 24;
+			columns = 6;
+			perGroup = 24;
 		} else {
-			f1 = 3;
-			f2 = 9;
+			columns = 3;
+			perGroup = 9;
 		}
 
 		onPubCatLibs = true;
@@ -166,40 +166,39 @@ public class PUB_CAT_LIB : MonoBehaviour
 		
 		if (banyakOBJ > 0) {
 			sSwipe.objs = new Transform[banyakOBJ];
-			swObj.obj = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/f2)];
-			float i = -3.5f;
-			int m = 0;
+			swObj.obj = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/perGroup)];
+			int itemIndex = 0;
 			
-			Transform[] lol = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/f2)];
+			Transform[] groups = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/perGroup)];
 
-			for (int x=0; x < Mathf.Ceil(sSwipe.objs.Length/f2); x++) {
+			for (int x=0; x < Mathf.Ceil(sSwipe.objs.Length/perGroup); x++) {
 				GameObject group = (GameObject)Instantiate(prefabGroup, prefabGroup.transform.position, prefabGroup.transform.rotation);
 				group.name = "group" + (x+1);
 				group.transform.parent = mainLibs.transform;
 				group.gameObject.SetActive(true);
-				lol[x] = group.transform;
+				groups[x] = group.transform;
 				
-				for (int a=0; a < f2/f1; a++)
-						for (int b=0; b < f1; b++)
-							if (m < sSwipe.objs.Length) {
+				for (int a=0; a < perGroup/columns; a++)
+						for (int b=0; b < columns; b++)
+							if (itemIndex < sSwipe.objs.Length) {
 								if (PlayerPrefs.GetString("curDev") == "L")
 									tGO = (Transform)Instantiate(pref, new Vector3(prefabGroup.transform.position.x + (b*1.6f-2), prefabGroup.transform.position.y + (2-a*1.9f), prefabGroup.transform.position.z), pref.transform.rotation);
 								else if (PlayerPrefs.GetString("curDev") == "P")
 									tGO = (Transform)Instantiate(pref, new Vector3(prefabGroup.transform.position.x + (b*1.8f-2), prefabGroup.transform.position.y + (2-a*2.15f), prefabGroup.transform.position.z), pref.transform.rotation);
 								
-								tGO.transform.parent = lol[x];
+								tGO.transform.parent = groups[x];
 								
 								tGO.gameObject.SetActiveRecursively(true);
 								
-								sSwipe.objs[m] = tGO;
+								sSwipe.objs[itemIndex] = tGO;
 								
 								tFN = (TextMesh)tGO.GetComponentInChildren(typeof(TextMesh));
 								tFN.tag = kategori;
-								if (tFNCat[m].Length > 11)
-									tFN.text = string.Empty + tFNCat[m].Substring(0, 8) + tFNCat[m].Substring(8).Replace(" ", "\n");
+								if (tFNCat[itemIndex].Length > 11)
+									tFN.text = string.Empty + tFNCat[itemIndex].Substring(0, 8) + tFNCat[itemIndex].Substring(8).Replace(" ", "\n");
 								else
-									tFN.text = string.Empty + tFNCat[m];
-								m++;
+									tFN.text = string.Empty + tFNCat[itemIndex];
+								itemIndex++;
 						}
 				swObj.obj[x] = group.transform;
 			}

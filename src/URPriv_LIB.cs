@@ -92,7 +92,6 @@ public class URPriv_LIB : MonoBehaviour{
 		}
 	}
 	public void callLib(){
-		URPriv_LIB kr = this;
 		print("buat next makesure delete semua dulu");
 		// Tears down the pages of any public library still shown in BGS[0] before new pages are
 		// built.
@@ -117,59 +116,59 @@ public class URPriv_LIB : MonoBehaviour{
 					BGS[1].GetComponent<SwipeSwipe>().objs = new Transform[0];
 					BGS[1].GetComponent<SwipeObjs>().obj = new Transform[0];
 				}
-		float uOBx;
-		float uOBy;
-		// uOBy items per page, uOBx per row: "L" gives 4 rows of 6, otherwise 3 rows of 3.
+		float columns;
+		float perGroup;
+		// perGroup items per page, columns per row: "L" gives 4 rows of 6, otherwise 3 rows of 3.
 		if(PlayerPrefs.GetString("curDev") =="L"){
-			uOBx = 6;
-			uOBy = 24;
+			columns = 6;
+			perGroup = 24;
 		}else{
-			uOBx = 3;
-			uOBy = 9;
+			columns = 3;
+			perGroup = 9;
 		}
 		sSwipe.objs = null;
 		swObj.obj = null;
 		if(Login.dataSplited != null){
 			sSwipe.objs = new Transform[Login.dataSplited.Length];
-			// uOBy is a float, so the division is not truncated: 10 items at 9 per page gives
+			// perGroup is a float, so the division is not truncated: 10 items at 9 per page gives
 			// Ceil(1.11) = 2 pages.
-			swObj.obj = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/uOBy)];
+			swObj.obj = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/perGroup)];
 		}
 		else{
 			sSwipe.objs = new Transform[0];
 			swObj.obj = new Transform[0];
 		}
 		int k;
-		int t = 0;
+		int itemIndex = 0;
 		
-		Transform[] groupT = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/uOBy)];
+		Transform[] groups = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/perGroup)];
 		
-		for(k = 0; k < Mathf.Ceil(sSwipe.objs.Length/uOBy);k++){
+		for(k = 0; k < Mathf.Ceil(sSwipe.objs.Length/perGroup);k++){
 			GameObject g = (GameObject)Instantiate(prefabGroup, prefabGroup.transform.position, prefabGroup.transform.rotation);
 			g.name = "group"+(k+1);
 			g.transform.parent = mainLibs.transform;
 			g.gameObject.SetActive(true);
-			groupT[k] = g.transform;
-			for(int c = 0; c < (uOBy/uOBx);c++)
-			for(int d=0; d < uOBx; d++){
+			groups[k] = g.transform;
+			for(int c = 0; c < (perGroup/columns);c++)
+			for(int d=0; d < columns; d++){
 				
 					// The last page is only partly filled; slots past the item count get no item.
-					if(t < sSwipe.objs.Length){
+					if(itemIndex < sSwipe.objs.Length){
 						if(PlayerPrefs.GetString("curDev") =="L")
 		 		 	 		tGO = (Transform)Instantiate(pref, new Vector3(prefabGroup.transform.position.x+(d*1.6f-2),prefabGroup.transform.position.y+(2-c*1.9f),prefabGroup.transform.position.z), pref.transform.rotation);
 						else if(PlayerPrefs.GetString("curDev") =="P")
 							tGO = (Transform)Instantiate(pref, new Vector3(prefabGroup.transform.position.x+(d*1.8f-2),prefabGroup.transform.position.y+(2-c*2.15f),prefabGroup.transform.position.z), pref.transform.rotation);
-						tGO.transform.parent = groupT[k];
+						tGO.transform.parent = groups[k];
 		 				tGO.gameObject.SetActiveRecursively(true);
-		 				sSwipe.objs[t] = tGO;
+		 				sSwipe.objs[itemIndex] = tGO;
 		 				tFN = tGO.GetComponentInChildren(typeof(TextMesh)) as TextMesh;
 		 				// Names longer than 11 characters keep the first 8 as they are, and every
 		 				// later space becomes a line break.
-		 				if(Login.fNameSplited[t].Length > 11)
-		 					tFN.text = (""+Login.fNameSplited[t].Substring(0,8))+Login.fNameSplited[t].Substring(8).Replace(" ","\n");
+		 				if(Login.fNameSplited[itemIndex].Length > 11)
+		 					tFN.text = (""+Login.fNameSplited[itemIndex].Substring(0,8))+Login.fNameSplited[itemIndex].Substring(8).Replace(" ","\n");
 		 				else
-		 					tFN.text = (""+Login.fNameSplited[t]);
-		 				t++;
+		 					tFN.text = (""+Login.fNameSplited[itemIndex]);
+		 				itemIndex++;
 		 			}
 		 	}
 		 	swObj.obj[k] = g.transform;
@@ -181,7 +180,7 @@ public class URPriv_LIB : MonoBehaviour{
 		UR_LIB.onLibsPub = false;
 		PUB_LIB.onPubLibs = false;
 		PUB_CAT_LIB.onPubCatLibs = false;
-	 	kr.readLibs();
+	 	readLibs();
 	}
 	private void readLibs (){
 		sSwipeGO.SetActiveRecursively(true);

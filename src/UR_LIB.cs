@@ -71,10 +71,8 @@ public class UR_LIB : MonoBehaviour{
 			// On curDev "P" the TRASH object is moved to (3.82, -3.82) in local space before the
 			// library opens.
 			if(PlayerPrefs.GetString("curDev") =="P"){
-				float x = 3.82f;
-				Vector3 a1 = GameObject.Find("TRASH").transform.localPosition; a1.x = x; GameObject.Find("TRASH").transform.localPosition = a1;
-				float y = -3.82f;
-				Vector3 a2 = GameObject.Find("TRASH").transform.localPosition; a2.y = y; GameObject.Find("TRASH").transform.localPosition = a2;
+				Vector3 a1 = GameObject.Find("TRASH").transform.localPosition; a1.x = 3.82f; GameObject.Find("TRASH").transform.localPosition = a1;
+				Vector3 a2 = GameObject.Find("TRASH").transform.localPosition; a2.y = -3.82f; GameObject.Find("TRASH").transform.localPosition = a2;
 			}
 			// The object named "LIBRARY2" never takes bgBtn as a child.
 			if(bgBtn != null && gameObject.name != "LIBRARY2"){
@@ -89,7 +87,6 @@ public class UR_LIB : MonoBehaviour{
 	
 	}
 	public void callLib(){
-		UR_LIB kx = this;
 		onLibs = true;
 		onLibsPub = true;
 		if(bgBtn != null && gameObject.name != "LIBRARY2"){
@@ -131,68 +128,68 @@ public class UR_LIB : MonoBehaviour{
 		FileInfo[] filePaths = folder.GetFiles("*.lanvilix");
 		
 		
-		float uOBx;
-		float uOBy;
+		float columns;
+		float perGroup;
 		// "L": 24 per page in rows of 6; otherwise 9 per page in rows of 3.
 		if(PlayerPrefs.GetString("curDev") =="L"){
-			uOBx = 6;
-			uOBy = 24;
+			columns = 6;
+			perGroup = 24;
 		}else{
-			uOBx = 3;
-			uOBy = 9;
+			columns = 3;
+			perGroup = 9;
 		}
 		
-			int strngpt = 0;
+			int itemIndex = 0;
 			sSwipe.objs = null;
 			swObj.obj = null;
 			// With no files both arrays are empty and no page is built.
 			if(filePaths.Length >= 1){
 				sSwipe.objs = new Transform[filePaths.Length];
-				swObj.obj = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/uOBy)];
+				swObj.obj = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/perGroup)];
 			}else{
 				sSwipe.objs = new Transform[0];
 				swObj.obj = new Transform[0];
 			}
 			int k;
 		
-		Transform[] groupT = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/uOBy)];
+		Transform[] groups = new Transform[(int)Mathf.Ceil(sSwipe.objs.Length/perGroup)];
 		
-		string[] fIn = new string[filePaths.Length];
+		string[] fileNames = new string[filePaths.Length];
 		int gi = 0;
 		foreach(FileInfo fInf in filePaths){
 		 	// The name before the last dot, with underscores as spaces: "My_Book.lanvilix"
 		 	// becomes "My Book".
-		 	fIn[gi] = fInf.Name.Substring(0, fInf.Name.LastIndexOf(".")).Replace("_", " ");
+		 	fileNames[gi] = fInf.Name.Substring(0, fInf.Name.LastIndexOf(".")).Replace("_", " ");
 			gi++;
 		}
 		
-		// Pages are Ceil(count / uOBy): 20 files at 9 per page gives 3 pages, the last holding 2.
-		for(k = 0; k < Mathf.Ceil(sSwipe.objs.Length/uOBy);k++){
+		// Pages are Ceil(count / perGroup): 20 files at 9 per page gives 3 pages, the last holding 2.
+		for(k = 0; k < Mathf.Ceil(sSwipe.objs.Length/perGroup);k++){
 			GameObject g = (GameObject)Instantiate(prefabGroup, prefabGroup.transform.position, prefabGroup.transform.rotation);
 			g.name = "group"+(k+1);
 			g.transform.parent = mainLibs.transform;
 			g.gameObject.SetActive(true);
-			groupT[k] = g.transform;
-			for(int c = 0; c < (uOBy/uOBx);c++){
+			groups[k] = g.transform;
+			for(int c = 0; c < (perGroup/columns);c++){
 			
-			for(int d=0; d < uOBx;d++){
+			for(int d=0; d < columns;d++){
 				
-					if(strngpt < sSwipe.objs.Length){
+					if(itemIndex < sSwipe.objs.Length){
 		 				if(PlayerPrefs.GetString("curDev") =="L")
 		 		 	 		tGO = (Transform)Instantiate(pref, new Vector3(g.transform.position.x+(d*1.6f-2),g.transform.position.y+(2-c*1.9f),g.transform.position.z), pref.transform.rotation);
 						else if(PlayerPrefs.GetString("curDev") =="P")
 							tGO = (Transform)Instantiate(pref, new Vector3(g.transform.position.x+(d*1.8f-2),g.transform.position.y+(2-c*2.15f),g.transform.position.z), pref.transform.rotation);
-						tGO.transform.parent = groupT[k];
+						tGO.transform.parent = groups[k];
 		 				tGO.gameObject.SetActiveRecursively(true);
-		 				sSwipe.objs[strngpt] = tGO;
+		 				sSwipe.objs[itemIndex] = tGO;
 		 				tFN = tGO.GetComponentInChildren(typeof(TextMesh)) as TextMesh;
 		 				// Names over 11 characters keep the first 7 as they are, and every later
 		 				// space becomes a line break.
-		 				if(fIn[strngpt].Length > 11)
-		 					tFN.text = (""+fIn[strngpt].Substring(0,7))+fIn[strngpt].Substring(7).Replace(" ","\n");
+		 				if(fileNames[itemIndex].Length > 11)
+		 					tFN.text = (""+fileNames[itemIndex].Substring(0,7))+fileNames[itemIndex].Substring(7).Replace(" ","\n");
 		 				else
-		 					tFN.text = (""+fIn[strngpt]);
-		 				strngpt++;
+		 					tFN.text = (""+fileNames[itemIndex]);
+		 				itemIndex++;
 		 			}
 		 	}
 		 	
@@ -202,7 +199,7 @@ public class UR_LIB : MonoBehaviour{
 		}
 		
 		BGLibs.SetActiveRecursively(true);
-		kx.readLibs();
+		readLibs();
 		// The startup object is only activated when one is assigned.
 		if(gStartup)
 			gStartup.gameObject.SetActive(true);
