@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -12,13 +11,13 @@ public class btnObjAwal : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator Start()
 	{
-		string modelsDir = RuntimeServices.op_Addition(Application.persistentDataPath, "/../../../../LanviLix/3D_Models");
+		string modelsDir = Application.persistentDataPath + "/../../../../LanviLix/3D_Models";
 		if (Directory.Exists(modelsDir))
 		{
 			Directory.Delete(modelsDir, true);
 		}
 		string androidPath = "/../../../../LanviLix/3D_Models/_LanviLix.cky";
-		string path2 = RuntimeServices.op_Addition(Application.persistentDataPath, androidPath);
+		string path2 = Application.persistentDataPath + androidPath;
 		string pathonly = Path.GetDirectoryName(path2);
 		yield return new WaitForSeconds(0.25f);
 		Directory.CreateDirectory(pathonly);

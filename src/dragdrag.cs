@@ -10,7 +10,7 @@ public class dragdrag : MonoBehaviour
 
 	private Vector3 p;
 
-	private object onDrag;
+	private bool onDrag;
 
 	private Vector3 pa;
 
@@ -56,11 +56,11 @@ public class dragdrag : MonoBehaviour
 			posZ.z = lerpZ;
 			transform.localPosition = (posZ);
 		}
-		if (Input.touchCount < 1 && Boo.Lang.Runtime.RuntimeServices.ToBool(onDrag))
+		if (Input.touchCount < 1 && onDrag)
 		{
 			onDrag = false;
 		}
-		if (Input.touchCount == 1 && Boo.Lang.Runtime.RuntimeServices.ToBool(onDrag))
+		if (Input.touchCount == 1 && onDrag)
 		{
 			p = cam.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, (float)300));
 			cp = transform.position;

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -15,16 +14,16 @@ public class infoMainCtrl : MonoBehaviour
 	
 	public Renderer bgItem;
 
-	private object nyala;
+	private bool nyala;
 
 	public virtual void Update()
 	{
-		if (PlayerPrefs.GetString("info") == "info2" && !Boo.Lang.Runtime.RuntimeServices.ToBool(nyala))
+		if (PlayerPrefs.GetString("info") == "info2" && !nyala)
 		{
 			nyala = true;
 			bgItem.enabled = true;
 		}
-		else if (PlayerPrefs.GetString("info") != "info2" && Boo.Lang.Runtime.RuntimeServices.ToBool(nyala))
+		else if (PlayerPrefs.GetString("info") != "info2" && nyala)
 		{
 			nyala = false;
 			bgItem.enabled = false;
@@ -33,7 +32,7 @@ public class infoMainCtrl : MonoBehaviour
 	
 	public virtual void OnGUI()
 	{
-		if (Boo.Lang.Runtime.RuntimeServices.ToBool(nyala))
+		if (nyala)
 		{
 			GUI.DrawTexture(new Rect((float)(Screen.width / 2 - (Screen.height * 0.55f) / 2), (float)(Screen.height / 2 + Screen.height * 0.25f), (float)(Screen.height * 0.55f), (float)(Screen.height * 0.04f)), info4);
 		}

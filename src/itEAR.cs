@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -89,14 +88,14 @@ public class itEAR : MonoBehaviour
 		string tempFileName = Path.GetFileName(url);
 		if (www.error == null)
 		{
-			SaveBytesAsFile(RuntimeServices.op_Addition(RuntimeServices.op_Addition(global::mainMenu.path, "/"), tempFileName), www.bytes);
+			SaveBytesAsFile(mainMenu.path + "/" + tempFileName, www.bytes);
 			yield return (Action<string, byte[]>)SaveBytesAsFile;
 		}
 	}
 
 	public virtual IEnumerator LoadLocalBundle(string fPath)
 	{
-		www = new WWW(RuntimeServices.op_Addition("file://", fPath));
+		www = new WWW("file://" + fPath);
 		yield return www;
 		if (www.error == null)
 		{
@@ -143,7 +142,7 @@ public class itEAR : MonoBehaviour
 
 	public virtual void OnDestroy()
 	{
-		if (!RuntimeServices.EqualityOperator(www, null) && www.assetBundle != null)
+		if (www != null && www.assetBundle != null)
 		{
 			www.assetBundle.Unload(true);
 		}

@@ -24,7 +24,7 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 		fName = this.gameObject.name;
 		// Clears a "DL..." flag left over from an earlier session, so this marker does not start
 		// out marked as downloading.
-		UnityEngine.PlayerPrefs.DeleteKey(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)));
+		UnityEngine.PlayerPrefs.DeleteKey("DL..." + fName);
 	}
 
 	public virtual void Update()
@@ -48,13 +48,13 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 	{
 		// First branch: the video is not cached and no download is running. It downloads the video
 		// first, then the model if it is missing.
-		if (!System.IO.File.Exists(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".m4v"))) && !onDL)
+		if (!System.IO.File.Exists(mainMenu.path + "/" + fName + ".m4v") && !onDL)
 		{
 			if (this.transform.GetChild(0).GetChildCount() > 0)
 			{
 				this.transform.GetChild(0).GetChild(0).renderer.enabled = false;
 			}
-			this.StartCoroutine_Auto(RetrieveBundle(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mMenu.lkEar, "vid/")), fName)), ".m4v"))));
+			this.StartCoroutine_Auto(RetrieveBundle(mMenu.lkEar + "vid/" + fName + ".m4v"));
 			onDL = true;
 			// Keeps the app running while the download is in progress. Every finishing path sets
 			// this back to false.
@@ -68,7 +68,7 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 			tempDL.SetActiveRecursively(true);
 			// The "DL..." key marks this marker as downloading. It is deleted only when the model
 			// is loaded or already cached.
-			UnityEngine.PlayerPrefs.SetString(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)), "DL");
+			UnityEngine.PlayerPrefs.SetString("DL..." + fName, "DL");
 			UnityEngine.PlayerPrefs.SetString("forceBtn", "289)29*@%#");
 			UnityEngine.PlayerPrefs.SetString("EAR", "yayaya");
 			// RetrieveBundle runs synchronously up to its first yield, so the shared www field
@@ -77,9 +77,9 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 			yield return www;
 			if (www.error == null)
 			{
-				if (!System.IO.File.Exists(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".octagons"))))
+				if (!System.IO.File.Exists(mainMenu.path + "/" + fName + ".octagons"))
 				{
-					this.StartCoroutine_Auto(RetrieveBundle(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mMenu.lkEar, "obj/andro/")), fName)), ".octagons"))));
+					this.StartCoroutine_Auto(RetrieveBundle(mMenu.lkEar + "obj/andro/" + fName + ".octagons"));
 					// The www field now holds the model request started just above, so this waits
 					// for the model, not the video.
 					yield return www;
@@ -89,9 +89,9 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 					yield return new System.Func<string, IEnumerator>(RetrieveBundle);
 					if (www.error == null)
 					{
-						UnityEngine.PlayerPrefs.DeleteKey(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)));
+						UnityEngine.PlayerPrefs.DeleteKey("DL..." + fName);
 						UnityEngine.PlayerPrefs.DeleteKey("forceBtn");
-						this.StartCoroutine_Auto(LoadLocalBundle(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".octagons"))));
+						this.StartCoroutine_Auto(LoadLocalBundle(mainMenu.path + "/" + fName + ".octagons"));
 						vid.transform.parent = this.transform;
 						if (UnityEngine.PlayerPrefs.GetString("TFTF") == fName)
 						{
@@ -112,9 +112,9 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 				}
 				else
 				{
-					UnityEngine.PlayerPrefs.DeleteKey(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)));
+					UnityEngine.PlayerPrefs.DeleteKey("DL..." + fName);
 					UnityEngine.PlayerPrefs.DeleteKey("forceBtn");
-					this.StartCoroutine_Auto(LoadLocalBundle(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".octagons"))));
+					this.StartCoroutine_Auto(LoadLocalBundle(mainMenu.path + "/" + fName + ".octagons"));
 					vid.transform.parent = this.transform;
 					if (UnityEngine.PlayerPrefs.GetString("TFTF") == fName)
 					{
@@ -140,11 +140,11 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 				UnityEngine.PlayerPrefs.DeleteKey("EAR");
 			}
 		}
-		else if (this.transform.GetChild(0).GetChildCount() == 0 && System.IO.File.Exists(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".m4v"))) && !onDL)
+		else if (this.transform.GetChild(0).GetChildCount() == 0 && System.IO.File.Exists(mainMenu.path + "/" + fName + ".m4v") && !onDL)
 		{
-			if (!System.IO.File.Exists(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".octagons"))))
+			if (!System.IO.File.Exists(mainMenu.path + "/" + fName + ".octagons"))
 			{
-				this.StartCoroutine_Auto(RetrieveBundle(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mMenu.lkEar, "obj/andro/")), fName)), ".octagons"))));
+				this.StartCoroutine_Auto(RetrieveBundle(mMenu.lkEar + "obj/andro/" + fName + ".octagons"));
 				onDL = true;
 				UnityEngine.Application.runInBackground = true;
 				if (tempDL == null)
@@ -153,7 +153,7 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 				}
 				tempDL.transform.parent = this.transform.GetChild(0);
 				tempDL.SetActiveRecursively(true);
-				UnityEngine.PlayerPrefs.SetString(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)), "DL");
+				UnityEngine.PlayerPrefs.SetString("DL..." + fName, "DL");
 				UnityEngine.PlayerPrefs.SetString("forceBtn", "289)29*@%#");
 				UnityEngine.PlayerPrefs.SetString("EAR", "yayaya");
 				yield return www;
@@ -161,9 +161,9 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 				yield return new System.Func<string, IEnumerator>(RetrieveBundle);
 				if (www.error == null)
 				{
-					UnityEngine.PlayerPrefs.DeleteKey(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)));
+					UnityEngine.PlayerPrefs.DeleteKey("DL..." + fName);
 					UnityEngine.PlayerPrefs.DeleteKey("forceBtn");
-					this.StartCoroutine_Auto(LoadLocalBundle(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".octagons"))));
+					this.StartCoroutine_Auto(LoadLocalBundle(mainMenu.path + "/" + fName + ".octagons"));
 					vid.transform.parent = this.transform;
 					if (UnityEngine.PlayerPrefs.GetString("TFTF") == fName)
 					{
@@ -184,9 +184,9 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.PlayerPrefs.DeleteKey(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)));
+				UnityEngine.PlayerPrefs.DeleteKey("DL..." + fName);
 				UnityEngine.PlayerPrefs.DeleteKey("forceBtn");
-				this.StartCoroutine_Auto(LoadLocalBundle(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".octagons"))));
+				this.StartCoroutine_Auto(LoadLocalBundle(mainMenu.path + "/" + fName + ".octagons"));
 				vid.transform.parent = this.transform;
 				if (UnityEngine.PlayerPrefs.GetString("TFTF") == fName)
 				{
@@ -203,9 +203,9 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 				UnityEngine.PlayerPrefs.SetString("terambil", "ya");
 			}
 		}
-		else if (this.transform.GetChildCount() > 1 && this.name == "tbook_001" && System.IO.File.Exists(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), fName)), ".m4v"))) && !onDL)
+		else if (this.transform.GetChildCount() > 1 && this.name == "tbook_001" && System.IO.File.Exists(mainMenu.path + "/" + fName + ".m4v") && !onDL)
 		{
-			UnityEngine.PlayerPrefs.DeleteKey(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("DL...", fName)));
+			UnityEngine.PlayerPrefs.DeleteKey("DL..." + fName);
 			UnityEngine.PlayerPrefs.DeleteKey("forceBtn");
 			if (UnityEngine.PlayerPrefs.GetString("TFTF") == fName)
 			{
@@ -239,8 +239,8 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 		mainMenu.loading = false;
 		if (www.error == null)
 		{
-			SaveBytesAsFile(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), mMenu.tempFileName)), www.bytes);
-			if (System.IO.File.Exists(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition(mainMenu.path, "/")), mMenu.tempFileName))))
+			SaveBytesAsFile(mainMenu.path + "/" + mMenu.tempFileName, www.bytes);
+			if (System.IO.File.Exists(mainMenu.path + "/" + mMenu.tempFileName))
 			{
 				mainMenu.fExists = true;
 			}
@@ -259,7 +259,7 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 
 	public virtual IEnumerator LoadLocalBundle(string fPath)
 	{
-		www = new UnityEngine.WWW(((string)Boo.Lang.Runtime.RuntimeServices.op_Addition("file://", fPath)));
+		www = new UnityEngine.WWW("file://" + fPath);
 		yield return www;
 		UnityEngine.PlayerPrefs.DeleteKey("EAR");
 		if (www.error == null)

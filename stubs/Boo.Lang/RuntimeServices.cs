@@ -6,16 +6,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		public static string op_Addition(string lhs, string rhs)
-		{
-			return lhs + rhs;
-		}
-
-		public static bool ToBool(object value)
-		{
-			return value is bool b && b;
-		}
-
 		public static Array AddArrays(Type elementType, params Array[] arrays)
 		{
 			int length = 0;
@@ -28,11 +18,6 @@ namespace Boo.Lang.Runtime
 				at += a.Length;
 			}
 			return result;
-		}
-
-		public static bool EqualityOperator(object lhs, object rhs)
-		{
-			return Equals(lhs, rhs);
 		}
 	}
 }
