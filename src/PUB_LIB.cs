@@ -194,19 +194,19 @@ public class PUB_LIB : MonoBehaviour
 			this.swObj.obj = null;
 			// The group count is rounded up. 30 items on "L" give ceil(30/24) = 2 groups, the
 			// second holding 6 tiles. No items give no groups.
-			this.swObj.obj = new Transform[(int)Mathf.Ceil((float)this.sSwipe.objs.Length / perGroup)];
+			this.swObj.obj = new Transform[(int)Mathf.Ceil(this.sSwipe.objs.Length / perGroup)];
 			int itemIndex = 0;
-			Transform[] groups = new Transform[(int)Mathf.Ceil((float)this.sSwipe.objs.Length / perGroup)];
-			for (int groupIndex = 0; (float)groupIndex < Mathf.Ceil((float)this.sSwipe.objs.Length / perGroup); groupIndex++)
+			Transform[] groups = new Transform[(int)Mathf.Ceil(this.sSwipe.objs.Length / perGroup)];
+			for (int groupIndex = 0; groupIndex < Mathf.Ceil(this.sSwipe.objs.Length / perGroup); groupIndex++)
 			{
 				GameObject group = UnityEngine.Object.Instantiate(this.prefabGroup, this.prefabGroup.transform.position, this.prefabGroup.transform.rotation) as GameObject;
 				group.name = "group" + (groupIndex + 1);
 				group.transform.parent = this.mainLibs.transform;
 				group.gameObject.SetActive(true);
 				groups[groupIndex] = group.transform;
-				for (int i = 0; (float)i < perGroup / columns; i++)
+				for (int i = 0; i < perGroup / columns; i++)
 				{
-					for (int j = 0; (float)j < columns; j++)
+					for (int j = 0; j < columns; j++)
 					{
 						// Cells past the last item are skipped, so the last group may be partly
 						// filled.
@@ -218,11 +218,11 @@ public class PUB_LIB : MonoBehaviour
 						// +2). "L" steps 1.6 across and 1.9 down, "P" steps 1.8 and 2.15.
 						if (PlayerPrefs.GetString("curDev") == "L")
 						{
-							this.tGO = (Transform)UnityEngine.Object.Instantiate(this.pref, new Vector3(this.prefabGroup.transform.position.x + ((float)j * 1.6f - 2f), this.prefabGroup.transform.position.y + (2f - (float)i * 1.9f), this.prefabGroup.transform.position.z), this.pref.transform.rotation);
+							this.tGO = (Transform)UnityEngine.Object.Instantiate(this.pref, new Vector3(this.prefabGroup.transform.position.x + (j * 1.6f - 2f), this.prefabGroup.transform.position.y + (2f - i * 1.9f), this.prefabGroup.transform.position.z), this.pref.transform.rotation);
 						}
 						else if (PlayerPrefs.GetString("curDev") == "P")
 						{
-							this.tGO = (Transform)UnityEngine.Object.Instantiate(this.pref, new Vector3(this.prefabGroup.transform.position.x + ((float)j * 1.8f - 2f), this.prefabGroup.transform.position.y + (2f - (float)i * 2.15f), this.prefabGroup.transform.position.z), this.pref.transform.rotation);
+							this.tGO = (Transform)UnityEngine.Object.Instantiate(this.pref, new Vector3(this.prefabGroup.transform.position.x + (j * 1.8f - 2f), this.prefabGroup.transform.position.y + (2f - i * 2.15f), this.prefabGroup.transform.position.z), this.pref.transform.rotation);
 						}
 						this.tGO.transform.parent = groups[groupIndex];
 						this.tGO.gameObject.SetActiveRecursively(true);

@@ -82,6 +82,6 @@ public class Splash : MonoBehaviour
 	{
 		// The image is 0.675 × screen height wide and centred. On a 1080×1920 screen it is 1296
 		// wide at x = -108.
-		GUI.DrawTexture(new Rect(((float)Screen.width - (float)Screen.height * 0.675f) / 2f, 0f, (float)Screen.height * 0.675f, (float)Screen.height), this.texP);
+		GUI.DrawTexture(new Rect((Screen.width - Screen.height * 0.675f) / 2f, 0f, Screen.height * 0.675f, Screen.height), this.texP);
 	}
 }

@@ -50,7 +50,7 @@ public class SwObjAwal : MonoBehaviour
 		xDistFactor = 1f / xDist;
 		swipeCtrl.skipAutoSetup = true;
 		swipeCtrl.clickEdgeToSwitch = false;
-		swipeCtrl.SetMouseRect(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height));
+		swipeCtrl.SetMouseRect(new Rect(0, 0, Screen.width, Screen.height));
 		swipeCtrl.maxValue = obj.Length - 1;
 		swipeCtrl.partWidth = (Screen.width / swipeCtrl.maxValue);
 		swipeCtrl.Setup();

@@ -57,11 +57,11 @@ public class SwipeObjs : MonoBehaviour
 		if (this.tempCDev == "L")
 		{
 			// The range covers n−1 page steps: 3 groups on "P" give 2 × 6.285 = 12.57.
-			this.maxXPos = (float)(this.obj.Length - 1) * 7.445f;
+			this.maxXPos = (this.obj.Length - 1) * 7.445f;
 		}
 		else
 		{
-			this.maxXPos = (float)(this.obj.Length - 1) * 6.285f;
+			this.maxXPos = (this.obj.Length - 1) * 6.285f;
 		}
 		if (!this.swipeCtrl)
 		{
@@ -71,25 +71,25 @@ public class SwipeObjs : MonoBehaviour
 		this.swipeCtrl.clickEdgeToSwitch = false;
 		if (this.tempCDev == "L")
 		{
-			this.swipeCtrl.SetMouseRect(new Rect(((float)Screen.width - (float)Screen.width / 2.1f) / 2f, (float)Screen.height * 0.15f, (float)Screen.width / 1.35f, (float)Screen.height / 1.175f));
+			this.swipeCtrl.SetMouseRect(new Rect((Screen.width - Screen.width / 2.1f) / 2f, Screen.height * 0.15f, Screen.width / 1.35f, Screen.height / 1.175f));
 		}
 		else
 		{
-			this.swipeCtrl.SetMouseRect(new Rect(((float)Screen.width - (float)Screen.width * 0.95f) / 2f, (float)Screen.height * 0.15f, (float)Screen.width * 0.95f, (float)Screen.height * 0.9f));
+			this.swipeCtrl.SetMouseRect(new Rect((Screen.width - Screen.width * 0.95f) / 2f, Screen.height * 0.15f, Screen.width * 0.95f, Screen.height * 0.9f));
 		}
 		// With one group maxValue is 0, which makes the smooth factor below infinite. Update only
 		// uses that factor with two or more groups.
-		SwipeControl.maxValue = (float)this.obj.Length - 1f;
+		SwipeControl.maxValue = this.obj.Length - 1f;
 		if (this.tempCDev == "L")
 		{
 			if (this.obj.Length > 1)
 			{
-				this.swipeCtrl.partWidth = (float)Screen.width / 2f;
+				this.swipeCtrl.partWidth = Screen.width / 2f;
 			}
 		}
 		else if (this.tempCDev == "P" && this.obj.Length > 1)
 		{
-			this.swipeCtrl.partWidth = (float)Screen.width / 1.2f;
+			this.swipeCtrl.partWidth = Screen.width / 1.2f;
 		}
 		this.swipeCtrl.Setup();
 		this.swipeSmoothFactor = 1f / SwipeControl.maxValue;
@@ -199,7 +199,7 @@ public class SwipeObjs : MonoBehaviour
 			{
 				// Group i sits at minXPos + (smoothValue − i) · xDist / (n−1), so smoothValue = k
 				// places group k at minXPos.
-				float posY = this.minXPos - (float)i * (this.xDist * this.swipeSmoothFactor) + this.swipeCtrl.smoothValue * this.swipeSmoothFactor * this.xDist;
+				float posY = this.minXPos - i * (this.xDist * this.swipeSmoothFactor) + this.swipeCtrl.smoothValue * this.swipeSmoothFactor * this.xDist;
 				Vector3 position = this.obj[i].localPosition;
 				position.y = posY;
 				this.obj[i].localPosition = position;

@@ -62,7 +62,7 @@ public class dragdrag : MonoBehaviour
 		}
 		if (Input.touchCount == 1 && onDrag)
 		{
-			p = cam.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, (float)300));
+			p = cam.ScreenToWorldPoint(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 300));
 			cp = transform.position;
 			cp.x = Mathf.Lerp(cp.x, p.x, Time.deltaTime * 3);
 			cp.z = Mathf.Lerp(cp.z, p.z, Time.deltaTime * 3);

@@ -42,12 +42,12 @@ public class exitApp : MonoBehaviour
 		{
 			GUI.depth = 5;
 			GUI.depth = -18;
-			if (GUI.Button(new Rect(Screen.width / Screen.width, (float)(Screen.height / Screen.height), Screen.width, Screen.height), string.Empty, GUIStyle.none))
+			if (GUI.Button(new Rect(Screen.width / Screen.width, Screen.height / Screen.height, Screen.width, Screen.height), string.Empty, GUIStyle.none))
 			{
 				exit = 0;
 				openExitDialog = false;
 			}
-			GUI.DrawTexture(new Rect((Screen.width - (float)(Screen.height / 2.5f)) / 2, (float)((Screen.height - Screen.height / 12) / 2), (float)(Screen.height / 2.5f), Screen.height / 12f), exitText);
+			GUI.DrawTexture(new Rect((Screen.width - Screen.height / 2.5f) / 2, (Screen.height - Screen.height / 12) / 2, Screen.height / 2.5f, Screen.height / 12f), exitText);
 		}
 	}
 }

@@ -34,7 +34,7 @@ public class infoMainCtrl : MonoBehaviour
 	{
 		if (nyala)
 		{
-			GUI.DrawTexture(new Rect((float)(Screen.width / 2 - (Screen.height * 0.55f) / 2), (float)(Screen.height / 2 + Screen.height * 0.25f), (float)(Screen.height * 0.55f), (float)(Screen.height * 0.04f)), info4);
+			GUI.DrawTexture(new Rect(Screen.width / 2 - (Screen.height * 0.55f) / 2, Screen.height / 2 + Screen.height * 0.25f, Screen.height * 0.55f, Screen.height * 0.04f), info4);
 		}
 	}
 }

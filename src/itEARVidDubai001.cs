@@ -38,7 +38,7 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 		}
 		// While no marker is selected, keeps the first grandchild's renderer hidden. It is
 		// re-hidden every frame if something enables it.
-		if (fName != string.Empty && !UnityEngine.PlayerPrefs.HasKey("TFTF") && this.transform.GetChild(0).GetChildCount() > 0 && (bool)this.transform.GetChild(0).GetChild(0).renderer && this.transform.GetChild(0).GetChild(0).renderer.enabled)
+		if (fName != string.Empty && !UnityEngine.PlayerPrefs.HasKey("TFTF") && this.transform.GetChild(0).GetChildCount() > 0 && this.transform.GetChild(0).GetChild(0).renderer && this.transform.GetChild(0).GetChild(0).renderer.enabled)
 		{
 			this.transform.GetChild(0).GetChild(0).renderer.enabled = false;
 		}

@@ -157,8 +157,8 @@ public class Login : MonoBehaviour {
 					rectLoginContainer.height=Screen.height/2.2f;
 					rectLoginContainer.x=(Screen.width/2)-(rectLoginContainer.width/2)+(Screen.height*0.165f);
 					rectLoginContainer.y=(Screen.height/2)-(rectLoginContainer.height/2f);
-					t1=(Vector2)GUI.matrix.MultiplyVector(new Vector2(rectLoginContainer.x, rectLoginContainer.y));
-					t2=(Vector2)GUI.matrix.MultiplyVector(new Vector2(rectLoginContainer.width, rectLoginContainer.height));
+					t1=GUI.matrix.MultiplyVector(new Vector2(rectLoginContainer.x, rectLoginContainer.y));
+					t2=GUI.matrix.MultiplyVector(new Vector2(rectLoginContainer.width, rectLoginContainer.height));
 					rectLoginContainer=new Rect(t1.x, t1.y, t2.x, t2.y);
 				}else if(PlayerPrefs.GetString("curDev")=="P"){
 					rectLoginContainer.width=Screen.width/1.25f;
