@@ -42,9 +42,8 @@ public class BG_Btn : MonoBehaviour {
 			}
 		}
 		else {
-			float posiz = 3.2f;
 			Vector3 posis = this.transform.position;
-			posis.y =  posiz;
+			posis.y =  3.2f;
 			this.transform.position = posis;
 			if (rst == true)		ResAllTMats( tMesh[0].renderer,
 						 		 tMesh[1].renderer,

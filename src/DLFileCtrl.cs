@@ -22,12 +22,11 @@ nRect = new Rect((Screen.width - Screen.height*0.09f)/2 + Screen.height*0.145f ,
 	// Update is called once per frame
 	public void  Update () {
 	if (DLFile.count == true){ 
-		int nUnty;
-		nUnty = (int)(mainMenu.www.progress * 100) ;
+		int percent = (int)(mainMenu.www.progress * 100) ;
 		FGBar.localScale = new Vector3(mainMenu.www.progress, 1f, 1f);
 		// Keeps the bar left-aligned: at progress 0.4 the scale is 0.4 and the centre is at -0.3.
 		FGBar.localPosition = new Vector3((-1+mainMenu.www.progress)/2, 0f, 0.01f);//di depan background
-		mainStats.text = nUnty.ToString("F0")+" %";		
+		mainStats.text = percent.ToString("F0")+" %";		
 	}
 	//kalo ga dikasih ini, dia downloading file berapa pun di kategori manapun akan muncul semua, 
 	//dan kalo lagi kategori lain tapi download di kategori lain lagi, juga akan muncul sembarangan tempat (intervene langsung)

@@ -108,7 +108,6 @@ public class LoginBackup : MonoBehaviour
 
 	IEnumerator getUser()
 	{
-		string _uname = PlayerPrefs.GetString("userNames");
 		WWW getuser_url = new WWW(UserDataURL + "?username=" + WWW.EscapeURL(uname));
 
 		yield return getuser_url;
@@ -124,8 +123,6 @@ public class LoginBackup : MonoBehaviour
 
 	IEnumerator getUploads()
 	{
-		string _name = dataUser;
-		string tempupload = string.Empty;
 		WWW getupload_url = new WWW(UploadDataURL + "?username=" + WWW.EscapeURL(dataUser));
 		WWW getPublic = new WWW(PublicDataURL);
 

@@ -71,10 +71,10 @@ public class Splash : MonoBehaviour
 		DirectoryInfo directoryInfo = new DirectoryInfo(Application.persistentDataPath);
 		directoryInfo.Refresh();
 		// Files with both extensions are merged into one list before deleting.
-		FileInfo[] array = (FileInfo[])RuntimeServices.AddArrays(typeof(FileInfo), directoryInfo.GetFiles("*.octagons"), directoryInfo.GetFiles("*.octagonar"));
-		foreach (FileInfo ua in array)
+		FileInfo[] files = (FileInfo[])RuntimeServices.AddArrays(typeof(FileInfo), directoryInfo.GetFiles("*.octagons"), directoryInfo.GetFiles("*.octagonar"));
+		foreach (FileInfo file in files)
 		{
-			File.Delete(Application.persistentDataPath + "/" + ua.Name);
+			File.Delete(Application.persistentDataPath + "/" + file.Name);
 		}
 	}
 

@@ -12,8 +12,7 @@ public class closePopUp : MonoBehaviour
 	
 	public virtual void  OnMouseDown ()
 	{
-		bool pop = true;
-			if (sidebarCategory.categoryPopUp == pop) {
+			if (sidebarCategory.categoryPopUp) {
 				cetegory.animation.Play("sidebar2");
 				sidebarCategory.categoryPopUp = false;
 				renderer.enabled = false;

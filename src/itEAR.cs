@@ -99,11 +99,10 @@ public class itEAR : MonoBehaviour
 		yield return www;
 		if (www.error == null)
 		{
-			string s = fPath;
-			if (s.Substring(s.Length - 8) == "octagons")
+			if (fPath.Substring(fPath.Length - 8) == "octagons")
 			{
 				fbx = (GameObject)Instantiate(www.assetBundle.mainAsset, transform.GetChild(0).position, transform.GetChild(0).rotation);
-				fbx.transform.parent = GameObject.Find(s.Substring(s.LastIndexOf("/") + 1).Replace(".octagons", string.Empty)).transform.GetChild(0);
+				fbx.transform.parent = GameObject.Find(fPath.Substring(fPath.LastIndexOf("/") + 1).Replace(".octagons", string.Empty)).transform.GetChild(0);
 				Vector3 scale = fbx.transform.localScale;
 				scale.x = 1f;
 				fbx.transform.localScale = scale;

@@ -264,7 +264,6 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 		UnityEngine.PlayerPrefs.DeleteKey("EAR");
 		if (www.error == null)
 		{
-			string s = fPath;
 			fbx = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(www.assetBundle.mainAsset, this.transform.GetChild(0).position, this.transform.GetChild(0).rotation);
 			// The model is copied out, so the bundle is let go and can be loaded again.
 			www.assetBundle.Unload(false);
@@ -272,7 +271,7 @@ public class itEARVidDubai001 : UnityEngine.MonoBehaviour
 			// ".../dubai_001.octagons" gives "dubai_001", and the model goes under that object's
 			// first child. The lookup depends on the marker GameObject being named exactly like
 			// the cached file.
-			fbx.transform.parent = UnityEngine.GameObject.Find(s.Substring(s.LastIndexOf("/") + 1).Replace(".octagons", string.Empty)).transform.GetChild(0);
+			fbx.transform.parent = UnityEngine.GameObject.Find(fPath.Substring(fPath.LastIndexOf("/") + 1).Replace(".octagons", string.Empty)).transform.GetChild(0);
 			// Forces local scale to (1,1,1), one axis at a time, after re-parenting.
 			UnityEngine.Vector3 scaleX = fbx.transform.localScale;
 			scaleX.x = 1f;

@@ -186,7 +186,7 @@ public class Login : MonoBehaviour {
 							GUI.SetNextControlName("upass");
 							if(upass=="Password") upass=GUI.TextArea(new Rect(((Screen.width-(rectLoginContainer.width/2f))/2f), rectLoginContainer.y+(Screen.height/4.95f),rectLoginContainer.width/2f, rectLoginContainer.height/13f), upass , 15, stysty);
 							else upass=GUI.PasswordField(new Rect(((Screen.width-(rectLoginContainer.width/2f))/2f), rectLoginContainer.y+(Screen.height/4.95f),rectLoginContainer.width/2f, rectLoginContainer.height/13f), upass, "*"[0],15, stysty);
-							TextEditor editor1 = (TextEditor)GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl);
+							GUIUtility.GetStateObject(typeof(TextEditor), GUIUtility.keyboardControl);
 						}else{
 							GUI.Label(new Rect(((Screen.width-(rectLoginContainer.width/2f))/2f), rectLoginContainer.y+(Screen.height/7.35f),rectLoginContainer.width/2f, rectLoginContainer.height/13), uname , stysty);
 							GUI.Label(new Rect(((Screen.width-(rectLoginContainer.width/2f))/2f), rectLoginContainer.y+(Screen.height/4.95f),rectLoginContainer.width/2f, rectLoginContainer.height/13), string.Empty , stysty);

@@ -86,7 +86,7 @@ public class mainMenu : MonoBehaviour
         var obj = new AndroidJavaClass("com.ryanwebb.androidscreenshot.MainActivity");
         while (true)
         {
-            var photoSaved = obj.CallStatic<bool>("scanMedia", path);
+            obj.CallStatic<bool>("scanMedia", path);
             yield return new WaitForSeconds(0.5f);
         }
     }
@@ -97,7 +97,6 @@ public class mainMenu : MonoBehaviour
         if (PlayerPrefs.GetString("info") == "info1" && !bsInfo.active && Camera.main != null) bsInfo.SetActive(true);
 
 
-        mainMenu mMenu = this;
         GUI.enabled = bExclusiveAR.onEAR
             ? true
             : !assetBundle && !loading;
@@ -106,11 +105,11 @@ public class mainMenu : MonoBehaviour
                 GUI.Button(new Rect(Screen.width * 0.02f, Screen.height * 0.005f, Screen.width * 0.3f,
                     Screen.height * 0.05f),
                     addTexBack, GUIStyle.none))
-                StartCoroutine(mMenu.delAsset());
+                StartCoroutine(delAsset());
             else if (!bExclusiveAR.onEAR &&
                      GUI.Button(new Rect(Screen.width * 0.03f, Screen.height * 0.01f, Screen.width * 0.3f,
                              Screen.height * 0.125f),
-                         texBack, GUIStyle.none)) StartCoroutine(mMenu.delAsset());
+                         texBack, GUIStyle.none)) StartCoroutine(delAsset());
 
         if ((Login.guest && cam.enabled) || (Login.loged && cam.enabled))
             if (URPriv_LIB.onPrivLibs && Login.guest)
@@ -139,7 +138,6 @@ public class mainMenu : MonoBehaviour
 
     public virtual void signOut()
     {
-        mainMenu p = this;
         login.transform.parent.gameObject.SetActiveRecursively(true);
         if (PUB_LIB.onPubLibs)
         {
@@ -177,7 +175,7 @@ public class mainMenu : MonoBehaviour
         login.upass = "Password";
         login.dataUser = string.Empty;
         StartCoroutine(deleteAll());
-        StartCoroutine(p.delAsset());
+        StartCoroutine(delAsset());
         login.Start();
     }
 
