@@ -27,11 +27,11 @@ public class DELETE : MonoBehaviour {
 		}
 		else if ( URPriv_LIB.onPrivLibs == true ) {
 			if ( fName.text != "In progress ..." ) {
- 				WWW www00 = new WWW(delfileURL + "?fname=" + WWW.EscapeURL(fName.text.Replace( "\n", " " ).Replace( " ", "_" ) + ".lanvilix") + "&username=" + WWW.EscapeURL(PlayerPrefs.GetString("name")));
+ 				WWW www = new WWW(delfileURL + "?fname=" + WWW.EscapeURL(fName.text.Replace( "\n", " " ).Replace( " ", "_" ) + ".lanvilix") + "&username=" + WWW.EscapeURL(PlayerPrefs.GetString("name")));
 				sSwipe.enabled = false;
 				sSwipe.swipeCtrl.enabled = false;
 				Login.chkMode = true;
-				yield return www00;
+				yield return www;
 				// Login reads chkMode in its OnGUI, which runs only while its panel is active.
 				mMenu.login.transform.parent.gameObject.SetActiveRecursively(true);
 				for ( int a = 0; a < sSwipe.objs.Length; a++ ) Destroy(sSwipe.objs[a].gameObject);

@@ -19,7 +19,7 @@ public class Splash : MonoBehaviour
 
 	public bool PMode = true;
 
-	private string gene;
+	private string deviceModel;
 
 	[NonSerialized]
 	public static string curDev;
@@ -48,7 +48,7 @@ public class Splash : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		this.gene = string.Empty + SystemInfo.deviceModel;
+		this.deviceModel = SystemInfo.deviceModel;
 		Splash.curDev = "P";
 		iPhoneSettings.screenOrientation = iPhoneScreenOrientation.Portrait;
 		if (PlayerPrefs.HasKey("keduakalinya"))
